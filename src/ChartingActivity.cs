@@ -146,7 +146,6 @@ namespace WelteLin
             if(PrepareGroups())
             {
                 param.Visibility = ViewStates.Gone;
-                Graphs.Start(30f);
             }
         }
 
@@ -206,6 +205,10 @@ namespace WelteLin
                 return false;
             }
 
+            // The sliding windows are made before the demo timer, the dongle or a replay feeds
+            // them.
+            Graphs.Start(30f);
+
             // Only a new, not-yet-initialized live or demo session creates a session record, CSV
             // file and dongle setup; viewing a recorded session skips all of that.
             if (!viewsession)
@@ -220,6 +223,7 @@ namespace WelteLin
                         sess.Name = graphGroup.Group.Description;
                         sess.Description = DateTime.Now.ToString() + " / " + Params.Count.ToString() + " parameters";
                         SessionID = db.InsertSession(sess);
+                        Graphs.session = sess;
 
                         PrepareFileSystem(SessionID);
                     }
@@ -240,7 +244,7 @@ namespace WelteLin
 							// StartLogging and DongleFail.
 							init.onSequenceComplete += result => {
 								progressDialog.Hide();
-								if (result.Result == SequenceResultCode.Success)
+								if (result.Result == APRMISequenceResult.SequenceResult.RESULT_OK)
 								{
 									StartLogging();
 									return;

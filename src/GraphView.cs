@@ -22,8 +22,6 @@ namespace WelteLin
 
         public OGLCharting Output { get; set; }
 
-        public OGLChartingRenderer Renderer { get; set; }
-
         public OGLChartingMMSlidingWindow MemManager { get; set; }
 
         public string Name { get; set; }
@@ -48,18 +46,16 @@ namespace WelteLin
         }
 
         /// <summary>
-        /// Parameters and Renderer must be set before this call; the window is fixed at 200 points
-        /// with one series per parameter.
+        /// Parameters must be set before this call; the window is fixed at 200 points per block
+        /// with one series per parameter. The chart is reset with the parameters and its render
+        /// loop started.
         /// </summary>
         public void Start(float vmax)
         {
-            MemManager = new OGLChartingMMSlidingWindow(Output, 200, Parameters.Count);
-            Output.MemManager = MemManager;
-            // The vertical range starts at 0 to vmax until UpdateAxis replaces it with the data
-            // history.
-            Output.SetValues(0f, vmax);
-
-            Output.SetRenderer(Renderer);
+            MemManager = new OGLChartingMMSlidingWindow(Parameters.Count, 200, -1, Name);
+            Output.MemoryManager = MemManager;
+            Output.Reset(Parameters);
+            Output.Run();
         }
 
 		/// <summary>
@@ -67,9 +63,7 @@ namespace WelteLin
 		/// </summary>
 		public void UpdateAxis()
 		{
-			Renderer.VerticalMin = MemManager.HistoryMin();
-			Renderer.VerticalMax = MemManager.HistoryMax();
-			Renderer.UpdatePositions();
+			Output.UpdateValueAxis(true);
 		}       
     }
 }

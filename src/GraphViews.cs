@@ -7,8 +7,7 @@ namespace WelteLin
     /// </summary>
     public class GraphViews
     {
-        private DBLoggingSession session;
-        private Database db;
+        public DBLoggingSession session;
         private LoggingDatabase ldb;
 
         public GraphViews()
@@ -23,6 +22,7 @@ namespace WelteLin
         public void Add(GraphView graph)
         {
             Outputs.Add(graph);
+            new OGLChartingGesturesProvider(graph.Output, 600).Master = this;
         }
 
         public void Layout()
@@ -39,7 +39,7 @@ namespace WelteLin
 
             foreach (GraphView gr in Outputs)
             {
-				gr.Output.MemManager.UnregisterSQLWriter ();
+				gr.MemManager.UnregisterSQLWriter ();
                 gr.MemManager.ResetMemoryBucket();
             }
 
@@ -70,6 +70,56 @@ namespace WelteLin
             foreach (GraphView gr in Outputs)
             {
                 gr.UpdateAxis();
+            }
+        }
+
+        /// <summary>
+        /// Shows left..right on every chart; follow says whether they keep moving with new data.
+        /// </summary>
+        public void ProcessPan(float left, float right, bool follow)
+        {
+            ProcessPinch(left, right, follow, false);
+        }
+
+        /// <summary>
+        /// As ProcessPan; with picker set, a shown picker is placed again at its fraction of the
+        /// new range.
+        /// </summary>
+        public void ProcessPinch(float left, float right, bool follow, bool picker)
+        {
+            foreach (GraphView gr in Outputs)
+            {
+                gr.Output.XLeft = left;
+                gr.Output.XRight = right;
+                gr.Output.isFollowing = follow;
+                gr.Output.UpdateTimeAxis();
+                if (picker && gr.Output.isPickerShown)
+                {
+                    gr.Output.UpdatePicker();
+                }
+            }
+        }
+
+        /// <summary>
+        /// x is the tapped fraction of the plot width; the picker stops the charts following.
+        /// </summary>
+        public void ProcessTap(float x)
+        {
+            foreach (GraphView gr in Outputs)
+            {
+                gr.Output.PutPicker(x);
+            }
+        }
+
+        /// <summary>
+        /// A double tap hides the picker and lets the charts follow new data again.
+        /// </summary>
+        public void ProcessTap2()
+        {
+            foreach (GraphView gr in Outputs)
+            {
+                gr.Output.isPickerShown = false;
+                gr.Output.isFollowing = true;
             }
         }
     }

@@ -193,6 +193,7 @@ namespace WelteLin
 
 		public override void OnCreateOptionsMenu(IMenu menu, MenuInflater inflater) 
 		{
+			inflater.Inflate(Resource.Menu.homemenu, menu);
 			base.OnCreateOptionsMenu(menu, inflater);
 		}
 

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.IO;
+using System.Globalization;
 using SQLite;
 
 
@@ -19,6 +20,11 @@ namespace WelteLin
         /// NullReferenceException.
         /// </summary>
         private LoggingDatabaseConnection _db;
+
+        /// <summary>
+        /// The session database LogToSession writes to, opened by its first call.
+        /// </summary>
+        private SessionDataBaseConnection _session;
 
         public LoggingDatabase()
         {
@@ -194,9 +200,40 @@ namespace WelteLin
             return _db.Query<DBLoggingSession>("select * from DBLoggingSession");
         }
 
+        /// <summary>
+        /// The session's own database file goes with its row.
+        /// </summary>
         public void RemoveSession(int sessionid)
         {
             _db.Execute("delete from DBLoggingSession where SessionID = ?", sessionid);
+
+            if (File.Exists(SessionDataBasePath(sessionid)))
+                File.Delete(SessionDataBasePath(sessionid));
+        }
+
+        /// <summary>
+        /// Stores one committed datapoint of graph (0 or 1) in the session's own database file.
+        /// One LoggingDatabase writes to one session only.
+        /// </summary>
+        public void LogToSession(DBLoggingSession session, int graph, long datapoint, double[] values)
+        {
+            if (_session == null)
+                _session = new SessionDataBaseConnection(SessionDataBasePath(session.SessionID));
+
+            DBSessionDatapoint dp = new DBSessionDatapoint();
+            dp.Graph = graph;
+            dp.Datapoint = datapoint;
+            // Invariant culture keeps the decimal point a period, as in the session's CSV.
+            dp.Data = string.Join(",", values.Select(v => v.ToString(CultureInfo.InvariantCulture)));
+            _session.Insert(dp);
+        }
+
+        /// <summary>
+        /// The session's database file lies beside its other side files, e.g. "session.7.data".
+        /// </summary>
+        string SessionDataBasePath(int sessionid)
+        {
+            return Path.Combine(StorageHelper.GetApplicationPath(), "session." + sessionid.ToString() + ".data");
         }
 
     }

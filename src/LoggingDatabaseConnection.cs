@@ -26,6 +26,19 @@ namespace WelteLin
     {
         public SessionDataBaseConnection(string filename) : base(filename)
         {
+            CreateTable<DBSessionDatapoint>();
         }
+    }
+
+    /// <summary>
+    /// One committed datapoint of a logging session's graph: its values joined by commas.
+    /// </summary>
+    public class DBSessionDatapoint
+    {
+        [PrimaryKey, AutoIncrement]
+        public int LocalID { get; set; }
+        public int Graph { get; set; }
+        public long Datapoint { get; set; }
+        public string Data { get; set; }
     }
 }

@@ -859,9 +859,7 @@ namespace WelteLin
         {
             int[] item = new int[2];
 
-            // When position is 0 (the first header), position - 1 is -1, which also passes this
-            // test, so that header returns {1, -1}.
-            if (Sections.Count > 0 && position - 1 < Sections[0].Adapter.Count)
+            if (Sections.Count > 0 && position - 1 >= 0 && position - 1 < Sections[0].Adapter.Count)
             {
                 item[0] = 1;
                 item[1] = position - 1;

@@ -52,6 +52,8 @@ namespace WelteLin
 
 		public bool DumpMode = false;
 
+		Action<long, double[]> sqlWriter;
+
 		public float MinY = 200000000;
 		public float MaxY = -200000000;
 		public float MaxTimestamp = -1;
@@ -125,8 +127,19 @@ namespace WelteLin
 				MaxTimestamp = value.X;
 		}
 
+		/// <summary>
+		/// Outside DumpMode the SQL writer gets each committed datapoint: its number and the value
+		/// of every parameter.
+		/// </summary>
 		public void CommitData()
 		{
+			if (!DumpMode && sqlWriter != null) {
+				double[] values = new double[paramCount];
+				for (int i = 0; i < paramCount; i++)
+					values [i] = currBlock.Data [i] [dpInBlock*2+1];
+				sqlWriter (Datapoint, values);
+			}
+
 			dpInBlock++;
 			Datapoint++;
 
@@ -231,6 +244,31 @@ namespace WelteLin
 				}
 			}
 			return -1;
+		}
+
+		public void RegisterSQLWriter(Action<long, double[]> writer)
+		{
+			sqlWriter = writer;
+		}
+
+		public void UnregisterSQLWriter()
+		{
+			sqlWriter = null;
+		}
+
+		/// <summary>
+		/// Drops every block and starts again from an empty first block. The list is replaced, not
+		/// cleared, so a frame being drawn keeps the old one.
+		/// </summary>
+		public void ResetMemoryBucket()
+		{
+			blocks = new List<MemBlock> ();
+			currBlock = NewBlock ();
+			blocks.Add (currBlock);
+			Datapoint = 0;
+			MinY = 200000000;
+			MaxY = -200000000;
+			MaxTimestamp = -1;
 		}
 
 		List<int> bakedBlocks = new List<int>();

@@ -33,6 +33,20 @@ namespace WelteLin
 	}
 
 	[Serializable]
+	public class FontInfo
+	{
+		public FontInfo(){}
+	}
+
+	[Serializable]
+	public class FontCommon
+	{
+		[XmlAttribute("scaleW")]
+		public int ScaleW { get; set; }
+		public FontCommon(){}
+	}
+
+	[Serializable]
 	public class FontPage
 	{
 		[XmlAttribute("id")]

@@ -33,6 +33,7 @@ namespace WelteLin
                 // With no resolver, DTDs and external entities named in the feed are not fetched.
                 document.XmlResolver = null;
                 document.Load(stream);
+                stream.Close();
 
                 XmlNamespaceManager Manager = new XmlNamespaceManager(document.NameTable);
                 // Binds the prefixes to whatever URIs the feed itself declares, so

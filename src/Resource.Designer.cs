@@ -1049,6 +1049,21 @@ namespace WelteLin {
 			// aapt resource value: 0x7f020091
 			public const int unlockarrow = 2130837649;
 			
+			// aapt resource value: 0x7f021000
+			public const int EMCSicon = 2130841600;
+			
+			// aapt resource value: 0x7f021001
+			public const int FaultIcon = 2130841601;
+			
+			// aapt resource value: 0x7f021002
+			public const int redbutton = 2130841602;
+			
+			// aapt resource value: 0x7f021003
+			public const int redbutton_connecting = 2130841603;
+			
+			// aapt resource value: 0x7f021004
+			public const int greenbutton = 2130841604;
+			
 			static Drawable() {
 				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
 			}
@@ -1545,6 +1560,150 @@ namespace WelteLin {
 			// aapt resource value: 0x7f0a0019
 			public const int withText = 2131361817;
 			
+			// aapt resource value: 0x7f0a1000
+			public const int bar1 = 2131365888;
+			
+			// aapt resource value: 0x7f0a1001
+			public const int bar2 = 2131365889;
+			
+			// aapt resource value: 0x7f0a1002
+			public const int SwipeText = 2131365890;
+			
+			// aapt resource value: 0x7f0a1003
+			public const int commsButton = 2131365891;
+			
+			// aapt resource value: 0x7f0a1004
+			public const int addButton = 2131365892;
+			
+			// aapt resource value: 0x7f0a1005
+			public const int securityButton = 2131365893;
+			
+			// aapt resource value: 0x7f0a1006
+			public const int refreshButton = 2131365894;
+			
+			// aapt resource value: 0x7f0a1007
+			public const int swipeRefresh = 2131365895;
+			
+			// aapt resource value: 0x7f0a1008
+			public const int overscroll_list = 2131365896;
+			
+			// aapt resource value: 0x7f0a1009
+			public const int txtEMCS1 = 2131365897;
+			
+			// aapt resource value: 0x7f0a100a
+			public const int txtEMCS2 = 2131365898;
+			
+			// aapt resource value: 0x7f0a100b
+			public const int txtDTCs = 2131365899;
+			
+			// aapt resource value: 0x7f0a100c
+			public const int pubdate = 2131365900;
+			
+			// aapt resource value: 0x7f0a100d
+			public const int webProgressBar = 2131365901;
+			
+			// aapt resource value: 0x7f0a100e
+			public const int rssView = 2131365902;
+			
+			// aapt resource value: 0x7f0a100f
+			public const int paireddevs = 2131365903;
+			
+			// aapt resource value: 0x7f0a1010
+			public const int newdevs = 2131365904;
+			
+			// aapt resource value: 0x7f0a1011
+			public const int btn_scan = 2131365905;
+			
+			// aapt resource value: 0x7f0a1012
+			public const int actionLog = 2131365906;
+			
+			// aapt resource value: 0x7f0a2000
+			public const int loggingList = 2131369984;
+			
+			// aapt resource value: 0x7f0a2001
+			public const int swiperefresh = 2131369985;
+			
+			// aapt resource value: 0x7f0a2002
+			public const int nodatacontent1 = 2131369986;
+			
+			// aapt resource value: 0x7f0a2003
+			public const int nodatacontent2 = 2131369987;
+			
+			// aapt resource value: 0x7f0a2004
+			public const int tcell_title = 2131369988;
+			
+			// aapt resource value: 0x7f0a2005
+			public const int tcell_subheading = 2131369989;
+			
+			// aapt resource value: 0x7f0a2006
+			public const int header = 2131369990;
+			
+			// aapt resource value: 0x7f0a2007
+			public const int footer = 2131369991;
+			
+			// aapt resource value: 0x7f0a2008
+			public const int editgroup = 2131369992;
+			
+			// aapt resource value: 0x7f0a2009
+			public const int deletegroup = 2131369993;
+			
+			// aapt resource value: 0x7f0a200a
+			public const int exportsession = 2131369994;
+			
+			// aapt resource value: 0x7f0a200b
+			public const int overscrollList = 2131369995;
+			
+			// aapt resource value: 0x7f0a3000
+			public const int layParameters = 2131374080;
+			
+			// aapt resource value: 0x7f0a3001
+			public const int btnStart = 2131374081;
+			
+			// aapt resource value: 0x7f0a3002
+			public const int btnLeft = 2131374082;
+			
+			// aapt resource value: 0x7f0a3003
+			public const int btnRight = 2131374083;
+			
+			// aapt resource value: 0x7f0a3004
+			public const int btnSplit = 2131374084;
+			
+			// aapt resource value: 0x7f0a3005
+			public const int layOGL1 = 2131374085;
+			
+			// aapt resource value: 0x7f0a3006
+			public const int layOGL2 = 2131374086;
+			
+			// aapt resource value: 0x7f0a3007
+			public const int oglGraph1 = 2131374087;
+			
+			// aapt resource value: 0x7f0a3008
+			public const int oglGraph2 = 2131374088;
+			
+			// aapt resource value: 0x7f0a3009
+			public const int graphSplit = 2131374089;
+			
+			// aapt resource value: 0x7f0a4000
+			public const int dtcList = 2131378176;
+			
+			// aapt resource value: 0x7f0a4001
+			public const int txtDTCStatus = 2131378177;
+			
+			// aapt resource value: 0x7f0a4002
+			public const int btnClearDTC = 2131378178;
+			
+			// aapt resource value: 0x7f0a4003
+			public const int txtEMCSStatus = 2131378179;
+			
+			// aapt resource value: 0x7f0a4004
+			public const int txtSecurity = 2131378180;
+			
+			// aapt resource value: 0x7f0a4005
+			public const int txtCurrent = 2131378181;
+			
+			// aapt resource value: 0x7f0a4006
+			public const int dealerList = 2131378182;
+			
 			static Id() {
 				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
 			}
@@ -1706,6 +1865,51 @@ namespace WelteLin {
 			// aapt resource value: 0x7f03002c
 			public const int support_simple_spinner_dropdown_item = 2130903084;
 			
+			// aapt resource value: 0x7f031000
+			public const int ActionBarView = 2130907136;
+			
+			// aapt resource value: 0x7f031001
+			public const int content_view = 2130907137;
+			
+			// aapt resource value: 0x7f031002
+			public const int HomeFragment = 2130907138;
+			
+			// aapt resource value: 0x7f031003
+			public const int NewsItem = 2130907139;
+			
+			// aapt resource value: 0x7f031004
+			public const int RSSActivity = 2130907140;
+			
+			// aapt resource value: 0x7f031005
+			public const int device_list = 2130907141;
+			
+			// aapt resource value: 0x7f031006
+			public const int device_name = 2130907142;
+			
+			// aapt resource value: 0x7f032000
+			public const int logging_tab_fragment_layout = 2130911232;
+			
+			// aapt resource value: 0x7f032001
+			public const int logging_tab_fragment_layout_item = 2130911233;
+			
+			// aapt resource value: 0x7f032002
+			public const int header = 2130911234;
+			
+			// aapt resource value: 0x7f032003
+			public const int CustomGroupsItem = 2130911235;
+			
+			// aapt resource value: 0x7f033000
+			public const int ChartingLayout = 2130915328;
+			
+			// aapt resource value: 0x7f033001
+			public const int graph_assignment_row = 2130915329;
+			
+			// aapt resource value: 0x7f034000
+			public const int DTCItem = 2130919424;
+			
+			// aapt resource value: 0x7f034001
+			public const int EMCSItem = 2130919425;
+			
 			static Layout() {
 				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
 			}
@@ -1727,6 +1931,12 @@ namespace WelteLin {
 			
 			// aapt resource value: 0x7f0d0003
 			public const int smenu = 2131558403;
+			
+			// aapt resource value: 0x7f0d2000
+			public const int context_menu_group = 2131566592;
+			
+			// aapt resource value: 0x7f0d2001
+			public const int context_menu_session = 2131566593;
 			
 			static Menu() {
 				global::Android.Runtime.ResourceIdManager.UpdateIdValues();

@@ -1,0 +1,847 @@
+// Stand-in for Android.App: Activity (its lifecycle driven by the host's activity stack), Application, the action bar, dialogs and the attributes.
+using System;
+using System.Collections.Generic;
+using Android.Content;
+using Android.Content.PM;
+using Android.OS;
+using Android.Views;
+using Android.Widget;
+using StandIn.Host;
+using Menu = StandIn.Host.Menu;
+
+namespace Android.App
+{
+	public enum Result
+	{
+		Canceled = 0,
+		Ok = -1,
+		FirstUser = 1
+	}
+
+	[AttributeUsage(AttributeTargets.Class)]
+	public sealed class ActivityAttribute : Attribute
+	{
+		public string Label { get; set; }
+		public bool MainLauncher { get; set; }
+		public string Theme { get; set; }
+		public string Icon { get; set; }
+		public ConfigChanges ConfigurationChanges { get; set; }
+		public ScreenOrientation ScreenOrientation { get; set; }
+		public LaunchMode LaunchMode { get; set; }
+		public bool NoHistory { get; set; }
+		public Type ParentActivity { get; set; }
+	}
+
+	[AttributeUsage(AttributeTargets.Class)]
+	public sealed class ApplicationAttribute : Attribute
+	{
+		public string Label { get; set; }
+		public string Theme { get; set; }
+		public string Icon { get; set; }
+	}
+
+	public enum LaunchMode
+	{
+		Multiple = 0,
+		SingleTop = 1,
+		SingleTask = 2,
+		SingleInstance = 3
+	}
+
+	public class Application : ContextWrapper
+	{
+		static Context context;
+
+		public static Context Context {
+			get { return context; }
+			internal set { context = value; }
+		}
+	}
+
+	public class ContextThemeWrapper : ContextWrapper
+	{
+	}
+
+	public class Activity : ContextThemeWrapper
+	{
+		internal Intent intent;
+		internal Activity caller;
+		internal int requestCode = -1;
+		internal Result resultCode = Result.Canceled;
+		internal Intent resultData;
+		internal bool finishing, destroyed, stopped, resumed, created, shown;
+		internal Menu optionsMenu;
+		internal readonly List<Dialog> dialogs = new List<Dialog>();
+		internal Android.Widget.FrameLayout content;
+		internal readonly ActionBar actionBar;
+		internal readonly List<View> contextMenuViews = new List<View>();
+		Window window;
+
+		public Activity()
+		{
+			actionBar = new ActionBar(this);
+			content = new Android.Widget.FrameLayout(this);
+			content.Id = 16908290;
+		}
+
+		public Intent Intent {
+			get { return intent; }
+			set { intent = value; }
+		}
+
+		public virtual ActionBar ActionBar {
+			get { return actionBar; }
+		}
+
+		public Window Window {
+			get { return window ?? (window = new Window(this)); }
+		}
+
+		public virtual LayoutInflater LayoutInflater {
+			get { return new LayoutInflater(this); }
+		}
+
+		public virtual MenuInflater MenuInflater {
+			get { return new MenuInflater(this); }
+		}
+
+		public bool IsFinishing {
+			get { return finishing; }
+		}
+
+		public bool IsDestroyed {
+			get { return destroyed; }
+		}
+
+		public virtual string Title { get; set; }
+
+		public ScreenOrientation RequestedOrientation { get; set; }
+
+		public virtual Android.App.Application Application {
+			get { return (Android.App.Application)Android.App.Application.Context; }
+		}
+
+		protected virtual void OnCreate(Bundle savedInstanceState)
+		{
+		}
+
+		protected virtual void OnStart()
+		{
+		}
+
+		protected virtual void OnRestart()
+		{
+		}
+
+		protected virtual void OnResume()
+		{
+		}
+
+		protected virtual void OnPause()
+		{
+		}
+
+		protected virtual void OnStop()
+		{
+		}
+
+		protected virtual void OnDestroy()
+		{
+		}
+
+		protected virtual void OnActivityResult(int requestCode, Result resultCode, Intent data)
+		{
+		}
+
+		public virtual void OnRequestPermissionsResult(int requestCode, string[] permissions, Permission[] grantResults)
+		{
+		}
+
+		public virtual bool OnCreateOptionsMenu(IMenu menu)
+		{
+			return true;
+		}
+
+		public virtual bool OnPrepareOptionsMenu(IMenu menu)
+		{
+			return true;
+		}
+
+		public virtual bool OnOptionsItemSelected(IMenuItem item)
+		{
+			return false;
+		}
+
+		public virtual void OnCreateContextMenu(IContextMenu menu, View v, IContextMenuContextMenuInfo menuInfo)
+		{
+		}
+
+		public virtual bool OnContextItemSelected(IMenuItem item)
+		{
+			return false;
+		}
+
+		public virtual void OnBackPressed()
+		{
+			Finish();
+		}
+
+		public virtual bool OnNavigateUp()
+		{
+			return false;
+		}
+
+		internal void PerformCreate() { created = true; OnCreate(null); }
+		internal void PerformStart() { stopped = false; OnStart(); }
+		internal void PerformRestart() { OnRestart(); }
+		internal void PerformResume() { resumed = true; OnResume(); }
+		internal void PerformPause() { resumed = false; OnPause(); }
+		internal void PerformStop() { stopped = true; OnStop(); }
+		internal void PerformDestroy() { destroyed = true; OnDestroy(); }
+		internal virtual void PerformActivityResult(int requestCode, Result resultCode, Intent data) { OnActivityResult(requestCode, resultCode, data); }
+		internal virtual void PerformCreateOptionsMenu(IMenu menu) { OnCreateOptionsMenu(menu); }
+		internal virtual bool PerformOptionsItemSelected(IMenuItem item) { return OnOptionsItemSelected(item); }
+		internal virtual bool PerformContextItemSelected(IMenuItem item) { return OnContextItemSelected(item); }
+		internal virtual bool PerformNavigateUp() { return OnNavigateUp(); }
+
+		public void SetContentView(int layoutResId)
+		{
+			content.RemoveAllViews();
+			LayoutInflater.Inflate(layoutResId, content, true);
+			ActivityStack.ContentChanged(this);
+		}
+
+		public void SetContentView(View view)
+		{
+			content.RemoveAllViews();
+			content.AddView(view);
+			ActivityStack.ContentChanged(this);
+		}
+
+		public View FindViewById(int id)
+		{
+			return content.FindViewById(id);
+		}
+
+		public T FindViewById<T>(int id) where T : View
+		{
+			return content.FindViewById(id) as T;
+		}
+
+		public bool RequestWindowFeature(WindowFeatures featureId)
+		{
+			return true;
+		}
+
+		public void SetProgressBarIndeterminateVisibility(bool visible)
+		{
+		}
+
+		public void RunOnUiThread(Action action)
+		{
+			var l = Looper.MainLooper;
+			if (l.IsCurrent)
+				action();
+			else
+				l.Enqueue(action, 0, null);
+		}
+
+		public void RequestPermissions(string[] permissions, int requestCode)
+		{
+			var results = new Permission[permissions.Length];
+			for (int i = 0; i < permissions.Length; i++)
+				results[i] = PackageManager.CheckPermission(permissions[i], PackageName);
+			Looper.MainLooper.Enqueue(() => OnRequestPermissionsResult(requestCode, permissions, results), 0, null);
+		}
+
+		public override void StartActivity(Intent intent)
+		{
+			ActivityStack.Start(this, intent, -1);
+		}
+
+		public virtual void StartActivityForResult(Intent intent, int requestCode)
+		{
+			ActivityStack.Start(this, intent, requestCode);
+		}
+
+		public void SetResult(Result resultCode)
+		{
+			this.resultCode = resultCode;
+			resultData = null;
+		}
+
+		public void SetResult(Result resultCode, Intent data)
+		{
+			this.resultCode = resultCode;
+			resultData = data;
+		}
+
+		public virtual void Finish()
+		{
+			if (finishing)
+				return;
+			finishing = true;
+			ActivityStack.Finish(this);
+		}
+
+		public void RegisterForContextMenu(View view)
+		{
+			view.contextMenuOwner = this;
+		}
+
+		public void UnregisterForContextMenu(View view)
+		{
+			view.contextMenuOwner = null;
+		}
+
+		public void OpenContextMenu(View view)
+		{
+			view.ShowContextMenu();
+		}
+
+		public void InvalidateOptionsMenu()
+		{
+			optionsMenu = null;
+		}
+	}
+
+	public class Window : Java.Lang.Object
+	{
+		readonly Activity activity;
+
+		internal Window(Activity activity)
+		{
+			this.activity = activity;
+		}
+
+		public void AddFlags(WindowManagerFlags flags)
+		{
+		}
+
+		public void ClearFlags(WindowManagerFlags flags)
+		{
+		}
+
+		public void SetFlags(WindowManagerFlags flags, WindowManagerFlags mask)
+		{
+		}
+
+		public View DecorView {
+			get { return activity.content; }
+		}
+	}
+
+	public class ActionBar : Java.Lang.Object
+	{
+		public const int NavigationModeStandard = 0;
+		public const int NavigationModeList = 1;
+		public const int NavigationModeTabs = 2;
+
+		internal readonly Activity activity;
+		internal readonly List<Tab> tabs = new List<Tab>();
+		internal Tab selected;
+		internal View customView;
+		internal bool hidden, showTitle = true, showCustom, homeAsUp;
+		internal string title;
+
+		internal ActionBar(Activity activity)
+		{
+			this.activity = activity;
+		}
+
+		public int NavigationMode { get; set; }
+
+		public int DisplayOptions { get; set; }
+
+		public int Height {
+			get { return hidden ? 0 : 168; }
+		}
+
+		public bool IsShowing {
+			get { return !hidden; }
+		}
+
+		public int TabCount {
+			get { return tabs.Count; }
+		}
+
+		public Tab SelectedTab {
+			get { return selected; }
+		}
+
+		public int SelectedNavigationIndex {
+			get { return selected == null ? -1 : selected.Position; }
+		}
+
+		public string Title {
+			get { return title; }
+			set { title = value; }
+		}
+
+		public View CustomView {
+			get { return customView; }
+		}
+
+		public Tab NewTab()
+		{
+			return new Tab(this);
+		}
+
+		public void AddTab(Tab tab)
+		{
+			tab.Position = tabs.Count;
+			tabs.Add(tab);
+			if (selected == null)
+				SelectTab(tab);
+		}
+
+		public Tab GetTabAt(int index)
+		{
+			return tabs[index];
+		}
+
+		public void SelectTab(Tab tab)
+		{
+			if (tab == selected) {
+				if (tab != null)
+					tab.RaiseReselected();
+				return;
+			}
+			var old = selected;
+			selected = tab;
+			if (old != null)
+				old.RaiseUnselected();
+			if (tab != null)
+				tab.RaiseSelected();
+		}
+
+		public void SetSelectedNavigationItem(int position)
+		{
+			SelectTab(tabs[position]);
+		}
+
+		public void Hide()
+		{
+			hidden = true;
+		}
+
+		public void Show()
+		{
+			hidden = false;
+		}
+
+		public void SetDisplayShowTitleEnabled(bool showTitle)
+		{
+			this.showTitle = showTitle;
+		}
+
+		public void SetDisplayHomeAsUpEnabled(bool showHomeAsUp)
+		{
+			homeAsUp = showHomeAsUp;
+		}
+
+		public void SetDisplayShowHomeEnabled(bool showHome)
+		{
+		}
+
+		public void SetDisplayUseLogoEnabled(bool useLogo)
+		{
+		}
+
+		public void SetDisplayShowCustomEnabled(bool showCustom)
+		{
+			this.showCustom = showCustom;
+		}
+
+		public void SetBackgroundDrawable(Android.Graphics.Drawables.Drawable d)
+		{
+		}
+
+		public void SetCustomView(View view)
+		{
+			customView = view;
+			ActivityStack.ContentChanged(activity);
+		}
+
+		public class TabEventArgs : EventArgs
+		{
+			public TabEventArgs(Tab tab)
+			{
+				Tab = tab;
+			}
+
+			public Tab Tab { get; private set; }
+		}
+
+		public class Tab : Java.Lang.Object
+		{
+			readonly ActionBar bar;
+
+			internal Tab(ActionBar bar)
+			{
+				this.bar = bar;
+				Position = -1;
+			}
+
+			public int Position { get; internal set; }
+
+			public string Text { get; set; }
+
+			public Android.Graphics.Drawables.Drawable Icon { get; private set; }
+
+			public Java.Lang.Object Tag { get; set; }
+
+			public event EventHandler<TabEventArgs> TabSelected;
+			public event EventHandler<TabEventArgs> TabUnselected;
+			public event EventHandler<TabEventArgs> TabReselected;
+
+			void Raise(EventHandler<TabEventArgs> e)
+			{
+				if (e != null)
+					e(this, new TabEventArgs(this));
+			}
+
+			internal void RaiseSelected() { Raise(TabSelected); }
+			internal void RaiseUnselected() { Raise(TabUnselected); }
+			internal void RaiseReselected() { Raise(TabReselected); }
+
+			public Tab SetText(string text)
+			{
+				Text = text;
+				return this;
+			}
+
+			public Tab SetIcon(Android.Graphics.Drawables.Drawable icon)
+			{
+				Icon = icon;
+				return this;
+			}
+
+			public Tab SetIcon(int resId)
+			{
+				Icon = bar.activity.Resources.GetDrawable(resId);
+				return this;
+			}
+
+			public void Select()
+			{
+				bar.SelectTab(this);
+			}
+		}
+	}
+
+	public class Dialog : Java.Lang.Object, IDialogInterface
+	{
+		internal readonly Context context;
+		internal string title;
+		internal bool cancelable = true;
+		internal bool showing;
+
+		public Dialog(Context context)
+		{
+			this.context = context;
+		}
+
+		public Context Context {
+			get { return context; }
+		}
+
+		public bool IsShowing {
+			get { return showing; }
+		}
+
+		public event EventHandler DismissEvent;
+		public event EventHandler CancelEvent;
+
+		public virtual void SetTitle(string title)
+		{
+			this.title = title;
+		}
+
+		public void SetCancelable(bool flag)
+		{
+			cancelable = flag;
+		}
+
+		public void SetCanceledOnTouchOutside(bool cancel)
+		{
+		}
+
+		public virtual void Show()
+		{
+			ActivityStack.ShowDialog(this);
+		}
+
+		public void Hide()
+		{
+			Dismiss();
+		}
+
+		public void Dismiss()
+		{
+			if (ActivityStack.CloseDialog(this) && DismissEvent != null)
+				DismissEvent(this, EventArgs.Empty);
+		}
+
+		public void Cancel()
+		{
+			if (CancelEvent != null)
+				CancelEvent(this, EventArgs.Empty);
+			Dismiss();
+		}
+
+		internal virtual string Describe()
+		{
+			return title;
+		}
+
+		internal virtual List<string> ButtonTexts()
+		{
+			return new List<string>();
+		}
+
+		internal virtual bool Press(string text)
+		{
+			return false;
+		}
+	}
+
+	public class AlertDialog : Dialog
+	{
+		internal string message;
+		// BUTTON_POSITIVE (-1), BUTTON_NEGATIVE (-2), BUTTON_NEUTRAL (-3) in the order Android shows them.
+		internal readonly SortedDictionary<int, KeyValuePair<string, EventHandler<DialogClickEventArgs>>> buttons = new SortedDictionary<int, KeyValuePair<string, EventHandler<DialogClickEventArgs>>>();
+		internal string[] items;
+		internal EventHandler<DialogClickEventArgs> itemsHandler;
+
+		public AlertDialog(Context context) : base(context)
+		{
+		}
+
+		public virtual void SetMessage(string message)
+		{
+			this.message = message;
+		}
+
+		internal void Button(int which, string text, EventHandler<DialogClickEventArgs> handler)
+		{
+			buttons[which] = new KeyValuePair<string, EventHandler<DialogClickEventArgs>>(text, handler);
+		}
+
+		public void SetButton(string text, EventHandler<DialogClickEventArgs> handler)
+		{
+			Button(-1, text, handler);
+		}
+
+		public void SetButton2(string text, EventHandler<DialogClickEventArgs> handler)
+		{
+			Button(-2, text, handler);
+		}
+
+		public void SetButton3(string text, EventHandler<DialogClickEventArgs> handler)
+		{
+			Button(-3, text, handler);
+		}
+
+		public void SetButton(int whichButton, string text, EventHandler<DialogClickEventArgs> handler)
+		{
+			Button(whichButton, text, handler);
+		}
+
+		static readonly int[] order = { -2, -3, -1 };
+
+		internal override string Describe()
+		{
+			return (title ?? "") + (message != null ? " | " + message.Replace("\r", "").Replace("\n", " / ") : "");
+		}
+
+		internal override List<string> ButtonTexts()
+		{
+			var l = new List<string>();
+			if (items != null)
+				l.AddRange(items);
+			foreach (var w in order)
+				if (buttons.ContainsKey(w))
+					l.Add(buttons[w].Key);
+			return l;
+		}
+
+		internal override bool Press(string text)
+		{
+			if (items != null) {
+				int i = Array.IndexOf(items, text);
+				if (i >= 0) {
+					Dismiss();
+					if (itemsHandler != null)
+						itemsHandler(this, new DialogClickEventArgs(i));
+					return true;
+				}
+			}
+			foreach (var kv in buttons) {
+				if (string.Equals(kv.Value.Key, text, StringComparison.OrdinalIgnoreCase)) {
+					Dismiss();
+					if (kv.Value.Value != null)
+						kv.Value.Value(this, new DialogClickEventArgs(kv.Key));
+					return true;
+				}
+			}
+			return false;
+		}
+
+		public class Builder : Java.Lang.Object
+		{
+			readonly Context context;
+			string title, message;
+			bool cancelable = true;
+			readonly List<Tuple<int, string, EventHandler<DialogClickEventArgs>>> buttons = new List<Tuple<int, string, EventHandler<DialogClickEventArgs>>>();
+			string[] items;
+			EventHandler<DialogClickEventArgs> itemsHandler;
+
+			public Builder(Context context)
+			{
+				this.context = context;
+			}
+
+			public Builder SetTitle(string title)
+			{
+				this.title = title;
+				return this;
+			}
+
+			public Builder SetMessage(string message)
+			{
+				this.message = message;
+				return this;
+			}
+
+			public Builder SetCancelable(bool cancelable)
+			{
+				this.cancelable = cancelable;
+				return this;
+			}
+
+			public Builder SetPositiveButton(string text, EventHandler<DialogClickEventArgs> handler)
+			{
+				buttons.Add(Tuple.Create(-1, text, handler));
+				return this;
+			}
+
+			public Builder SetNegativeButton(string text, EventHandler<DialogClickEventArgs> handler)
+			{
+				buttons.Add(Tuple.Create(-2, text, handler));
+				return this;
+			}
+
+			public Builder SetNeutralButton(string text, EventHandler<DialogClickEventArgs> handler)
+			{
+				buttons.Add(Tuple.Create(-3, text, handler));
+				return this;
+			}
+
+			public Builder SetItems(string[] items, EventHandler<DialogClickEventArgs> handler)
+			{
+				this.items = items;
+				itemsHandler = handler;
+				return this;
+			}
+
+			public AlertDialog Create()
+			{
+				var d = new AlertDialog(context);
+				d.title = title;
+				d.message = message;
+				d.cancelable = cancelable;
+				d.items = items;
+				d.itemsHandler = itemsHandler;
+				foreach (var b in buttons)
+					d.Button(b.Item1, b.Item2, b.Item3);
+				return d;
+			}
+
+			public AlertDialog Show()
+			{
+				var d = Create();
+				d.Show();
+				return d;
+			}
+		}
+	}
+
+	public class ProgressDialog : AlertDialog
+	{
+		public const int StyleSpinner = 0;
+		public const int StyleHorizontal = 1;
+
+		int progress, max = 100;
+		bool indeterminate;
+
+		public ProgressDialog(Context context) : base(context)
+		{
+		}
+
+		public int Progress {
+			get { return progress; }
+			set { progress = Math.Min(value, max); }
+		}
+
+		public int Max {
+			get { return max; }
+			set { max = value; }
+		}
+
+		public bool Indeterminate {
+			get { return indeterminate; }
+			set { indeterminate = value; }
+		}
+
+		public void SetProgressStyle(ProgressDialogStyle style)
+		{
+		}
+
+		public void SetProgressStyle(int style)
+		{
+		}
+
+		public void IncrementProgressBy(int diff)
+		{
+			Progress = progress + diff;
+		}
+
+		public static ProgressDialog Show(Context context, string title, string message)
+		{
+			return Show(context, title, message, false);
+		}
+
+		public static ProgressDialog Show(Context context, string title, string message, bool indeterminate)
+		{
+			var d = new ProgressDialog(context);
+			d.SetTitle(title);
+			d.SetMessage(message);
+			d.indeterminate = indeterminate;
+			d.Show();
+			return d;
+		}
+
+		public static ProgressDialog Show(Context context, string title, string message, bool indeterminate, bool cancelable)
+		{
+			var d = new ProgressDialog(context);
+			d.SetTitle(title);
+			d.SetMessage(message);
+			d.indeterminate = indeterminate;
+			d.cancelable = cancelable;
+			d.Show();
+			return d;
+		}
+
+		internal override string Describe()
+		{
+			return base.Describe() + (indeterminate ? " (progress)" : " (progress " + progress + "/" + max + ")");
+		}
+	}
+
+	public enum ProgressDialogStyle
+	{
+		Spinner = 0,
+		Horizontal = 1
+	}
+}

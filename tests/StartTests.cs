@@ -1,0 +1,21 @@
+using System.Linq;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace TaldanoTests
+{
+	public class StartTests
+	{
+		[Fact]
+		public void MainActivityStartsWithItsFiveTabsAndHomeSelected()
+		{
+			using (var app = new TestApp(web: false))
+			{
+				var screen = app.Run("screen");
+				Assert.Contains("action bar: *[Home] [EMCS] [Logging] [Fault Codes] [Dealers]", screen);
+				Assert.Contains("commsButton Button bg=redbutton", screen);
+			}
+		}
+	}
+}

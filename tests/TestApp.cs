@@ -1,0 +1,111 @@
+using System;
+using System.IO;
+using System.Net;
+using System.Text;
+using StandIn.Host;
+using StandIn.Web;
+using WelteLin;
+
+namespace TaldanoTests
+{
+	/// <summary>
+	/// The app started on the host stand-in with a fresh data folder, optionally with a dongle
+	/// description and the web stand-in in-process behind the proxy setting.
+	/// </summary>
+	public sealed class TestApp : IDisposable
+	{
+		public static readonly string BinDir = AppDomain.CurrentDomain.BaseDirectory;
+		readonly StringBuilder output = new StringBuilder();
+		public readonly string DataDir = NewDir();
+		public readonly string WebData;
+		public AndroidHost Host;
+		public WebServer Web;
+
+		/// <summary>dongle: a description under stubs/Dongle ("dongle.xml", "descriptions/unbound.xml"), or null.</summary>
+		public TestApp(string dongle = null, bool web = true, bool start = true)
+		{
+			WebData = NewDir();
+			CopyDir(Path.Combine(BinDir, "data"), WebData);
+			if (web)
+				StartWeb();
+			else
+				WebRequest.DefaultWebProxy = new WebProxy("http://127.0.0.1:9");
+			if (start)
+				Host = AndroidHost.Start(Path.Combine(BinDir, "TALDANO.dll"), DataDir, dongle == null ? null : Path.Combine(BinDir, dongle), new Writer(output));
+			if (Host != null)
+				Main = (MainActivity)Host.TopActivity;
+		}
+
+		public void StartWeb()
+		{
+			Web = new WebServer(WebData);
+			WebRequest.DefaultWebProxy = new WebProxy("http://127.0.0.1:" + Web.Start(0));
+		}
+
+		public void StopWeb()
+		{
+			Web.Stop();
+			Web = null;
+		}
+
+		/// <summary>The launcher activity, as the host started it.</summary>
+		public MainActivity Main;
+
+		/// <summary>Runs host commands and returns what they printed.</summary>
+		public string Run(params string[] commands)
+		{
+			int start;
+			lock (output)
+				start = output.Length;
+			foreach (var c in commands)
+				Host.Run(c);
+			lock (output)
+				return output.ToString(start, output.Length - start);
+		}
+
+		public string Output
+		{
+			get { lock (output) return output.ToString(); }
+		}
+
+		/// <summary>Waits until the output holds text.</summary>
+		public bool WaitForOutput(string text, double seconds)
+		{
+			return Host.WaitFor(() => Output.Contains(text), seconds);
+		}
+
+		public void Dispose()
+		{
+			if (Host != null)
+				Host.Stop();
+			if (Web != null)
+				Web.Stop();
+		}
+
+		public static string NewDir()
+		{
+			var d = Path.Combine(Path.GetTempPath(), "taldano-test-" + Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(d);
+			return d;
+		}
+
+		static void CopyDir(string from, string to)
+		{
+			foreach (var f in Directory.GetFiles(from, "*", SearchOption.AllDirectories))
+			{
+				var t = Path.Combine(to, f.Substring(from.Length + 1));
+				Directory.CreateDirectory(Path.GetDirectoryName(t));
+				File.Copy(f, t);
+			}
+		}
+
+		class Writer : TextWriter
+		{
+			readonly StringBuilder sb;
+			public Writer(StringBuilder sb) { this.sb = sb; }
+			public override Encoding Encoding { get { return Encoding.UTF8; } }
+			public override void Write(char value) { lock (sb) sb.Append(value); }
+			public override void Write(string value) { lock (sb) sb.Append(value); }
+		}
+	}
+}
