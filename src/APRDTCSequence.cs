@@ -163,11 +163,11 @@ namespace WelteLin
 		/// </summary>
 		public void EndSequence()
 		{
+			Interface.EndSequence();
 			if (onSequenceComplete != null)
 			{
 				onSequenceComplete(Output);
 			}
-			Interface.EndSequence();
 		}
 	}
 }

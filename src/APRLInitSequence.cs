@@ -125,8 +125,8 @@ namespace WelteLin
 		}
 
 		/// <summary>
-		/// The wrapper lets go of this sequence before the subscriber hears of the result, because
-		/// the subscriber starts the logging sequence from there, which must stay the current one.
+		/// The wrapper lets go of this sequence before the subscriber hears of the result, which may
+		/// start the next sequence.
 		/// </summary>
 		public void EndSequence()
 		{

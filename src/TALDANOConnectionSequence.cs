@@ -220,11 +220,11 @@ namespace WelteLin
 		{
 			// An out-of-range stage makes DoFSMCycle send nothing more.
 			stage = -1;
+			Interface.EndSequence();
 			if (onSequenceComplete != null)
 			{
 				onSequenceComplete(Output);
 			}
-			Interface.EndSequence();
 		}
 	}
 }

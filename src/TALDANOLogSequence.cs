@@ -96,11 +96,11 @@ namespace WelteLin
 
 		public void EndSequence()
 		{
+			Interface.EndSequence();
 			if (onSequenceComplete != null)
 			{
 				onSequenceComplete(Output);
 			}
-			Interface.EndSequence();
 		}
 	}
 }

@@ -738,10 +738,9 @@ namespace WelteLin
 				}
 			}));
 
+			Interface.EndSequence ();
 			if (onSequenceComplete != null)
 				onSequenceComplete (Output);
-			
-			Interface.EndSequence ();
 		}
 		#endregion
 	}

@@ -1,4 +1,3 @@
-using System.Linq;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -10,12 +9,15 @@ namespace TaldanoTests
 		[Fact]
 		public void MainActivityStartsWithItsFiveTabsAndHomeSelected()
 		{
-			using (var app = new TestApp(web: false))
+			TestApp.Isolated(() =>
 			{
-				var screen = app.Run("screen");
-				Assert.Contains("action bar: *[Home] [EMCS] [Logging] [Fault Codes] [Dealers]", screen);
-				Assert.Contains("commsButton Button bg=redbutton", screen);
-			}
+				using (var app = new TestApp(web: false))
+				{
+					var screen = app.Run("screen");
+					Assert.Contains("action bar: *[Home] [EMCS] [Logging] [Fault Codes] [Dealers]", screen);
+					Assert.Contains("commsButton Button bg=redbutton", screen);
+				}
+			});
 		}
 	}
 }

@@ -82,6 +82,48 @@ namespace TaldanoTests
 				Web.Stop();
 		}
 
+		/// <summary>
+		/// Runs a test body in an application domain of its own: the host, the app and their
+		/// threads and statics go with it.
+		/// </summary>
+		public static void Isolated(CrossAppDomainDelegate body)
+		{
+			var domain = AppDomain.CreateDomain("app", null, new AppDomainSetup { ApplicationBase = BinDir });
+			try
+			{
+				domain.DoCallBack(new Runner { Body = body }.Run);
+			}
+			finally
+			{
+				try
+				{
+					AppDomain.Unload(domain);
+				}
+				catch (CannotUnloadAppDomainException)
+				{
+				}
+			}
+		}
+
+		[Serializable]
+		class Runner
+		{
+			public CrossAppDomainDelegate Body;
+
+			// Assertion exceptions do not cross domains: their text does.
+			public void Run()
+			{
+				try
+				{
+					Body();
+				}
+				catch (Exception e)
+				{
+					throw new Exception(e.GetType().Name + ": " + e.Message + "\n" + e.StackTrace);
+				}
+			}
+		}
+
 		public static string NewDir()
 		{
 			var d = Path.Combine(Path.GetTempPath(), "taldano-test-" + Guid.NewGuid().ToString("N"));

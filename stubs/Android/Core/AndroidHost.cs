@@ -203,11 +203,11 @@ namespace StandIn.Host
 				break;
 			case "tab":
 				int n;
-				if (!int.TryParse(Arg(parts, 1), out n) || n < 0 || n >= act.ActionBar.TabCount) {
+				if (!int.TryParse(Arg(parts, 1), out n) || n < 0 || n >= act.actionBar.tabs.Count) {
 					Say("tab: no tab " + Arg(parts, 1));
 					break;
 				}
-				act.ActionBar.SelectTab(act.ActionBar.GetTabAt(n));
+				act.actionBar.SelectTab(act.actionBar.tabs[n]);
 				break;
 			case "menu":
 				MenuCommand(act, Arg(parts, 1));
@@ -232,7 +232,7 @@ namespace StandIn.Host
 				Back(act);
 				break;
 			case "up":
-				var home = new MenuItem(Android.Resource.Id.Home, 0, "Up", null);
+				var home = new MenuItem(Android.Resource.Id.Home, "Up", null);
 				if (!act.PerformOptionsItemSelected(home))
 					act.PerformNavigateUp();
 				break;
@@ -268,10 +268,7 @@ namespace StandIn.Host
 			}
 			if (v.Visibility != ViewStates.Visible)
 				Say("tap: " + idName + " is " + v.Visibility.ToString().ToLowerInvariant());
-			var cb = v as CompoundButton;
-			if (cb != null)
-				cb.HostToggle();
-			if (!v.PerformClick() && cb == null)
+			if (!v.PerformClick())
 				Say("tap: " + idName + " does nothing");
 		}
 

@@ -24,28 +24,8 @@ namespace Android.App
 		public string Label { get; set; }
 		public bool MainLauncher { get; set; }
 		public string Theme { get; set; }
-		public string Icon { get; set; }
 		public ConfigChanges ConfigurationChanges { get; set; }
 		public ScreenOrientation ScreenOrientation { get; set; }
-		public LaunchMode LaunchMode { get; set; }
-		public bool NoHistory { get; set; }
-		public Type ParentActivity { get; set; }
-	}
-
-	[AttributeUsage(AttributeTargets.Class)]
-	public sealed class ApplicationAttribute : Attribute
-	{
-		public string Label { get; set; }
-		public string Theme { get; set; }
-		public string Icon { get; set; }
-	}
-
-	public enum LaunchMode
-	{
-		Multiple = 0,
-		SingleTop = 1,
-		SingleTask = 2,
-		SingleInstance = 3
 	}
 
 	public class Application : ContextWrapper
@@ -105,21 +85,7 @@ namespace Android.App
 			get { return new MenuInflater(this); }
 		}
 
-		public bool IsFinishing {
-			get { return finishing; }
-		}
-
-		public bool IsDestroyed {
-			get { return destroyed; }
-		}
-
-		public virtual string Title { get; set; }
-
 		public ScreenOrientation RequestedOrientation { get; set; }
-
-		public virtual Android.App.Application Application {
-			get { return (Android.App.Application)Android.App.Application.Context; }
-		}
 
 		protected virtual void OnCreate(Bundle savedInstanceState)
 		{
@@ -162,11 +128,6 @@ namespace Android.App
 			return true;
 		}
 
-		public virtual bool OnPrepareOptionsMenu(IMenu menu)
-		{
-			return true;
-		}
-
 		public virtual bool OnOptionsItemSelected(IMenuItem item)
 		{
 			return false;
@@ -186,11 +147,6 @@ namespace Android.App
 			Finish();
 		}
 
-		public virtual bool OnNavigateUp()
-		{
-			return false;
-		}
-
 		internal void PerformCreate() { created = true; OnCreate(null); }
 		internal void PerformStart() { stopped = false; OnStart(); }
 		internal void PerformRestart() { OnRestart(); }
@@ -202,7 +158,7 @@ namespace Android.App
 		internal virtual void PerformCreateOptionsMenu(IMenu menu) { OnCreateOptionsMenu(menu); }
 		internal virtual bool PerformOptionsItemSelected(IMenuItem item) { return OnOptionsItemSelected(item); }
 		internal virtual bool PerformContextItemSelected(IMenuItem item) { return OnContextItemSelected(item); }
-		internal virtual bool PerformNavigateUp() { return OnNavigateUp(); }
+		internal virtual bool PerformNavigateUp() { return false; }
 
 		public void SetContentView(int layoutResId)
 		{
@@ -289,16 +245,6 @@ namespace Android.App
 			view.contextMenuOwner = this;
 		}
 
-		public void UnregisterForContextMenu(View view)
-		{
-			view.contextMenuOwner = null;
-		}
-
-		public void OpenContextMenu(View view)
-		{
-			view.ShowContextMenu();
-		}
-
 		public void InvalidateOptionsMenu()
 		{
 			optionsMenu = null;
@@ -321,20 +267,10 @@ namespace Android.App
 		public void ClearFlags(WindowManagerFlags flags)
 		{
 		}
-
-		public void SetFlags(WindowManagerFlags flags, WindowManagerFlags mask)
-		{
-		}
-
-		public View DecorView {
-			get { return activity.content; }
-		}
 	}
 
 	public class ActionBar : Java.Lang.Object
 	{
-		public const int NavigationModeStandard = 0;
-		public const int NavigationModeList = 1;
 		public const int NavigationModeTabs = 2;
 
 		internal readonly Activity activity;
@@ -357,29 +293,8 @@ namespace Android.App
 			get { return hidden ? 0 : 168; }
 		}
 
-		public bool IsShowing {
-			get { return !hidden; }
-		}
-
-		public int TabCount {
-			get { return tabs.Count; }
-		}
-
 		public Tab SelectedTab {
 			get { return selected; }
-		}
-
-		public int SelectedNavigationIndex {
-			get { return selected == null ? -1 : selected.Position; }
-		}
-
-		public string Title {
-			get { return title; }
-			set { title = value; }
-		}
-
-		public View CustomView {
-			get { return customView; }
 		}
 
 		public Tab NewTab()
@@ -395,22 +310,11 @@ namespace Android.App
 				SelectTab(tab);
 		}
 
-		public Tab GetTabAt(int index)
+		internal void SelectTab(Tab tab)
 		{
-			return tabs[index];
-		}
-
-		public void SelectTab(Tab tab)
-		{
-			if (tab == selected) {
-				if (tab != null)
-					tab.RaiseReselected();
+			if (tab == selected)
 				return;
-			}
-			var old = selected;
 			selected = tab;
-			if (old != null)
-				old.RaiseUnselected();
 			if (tab != null)
 				tab.RaiseSelected();
 		}
@@ -438,10 +342,6 @@ namespace Android.App
 		public void SetDisplayHomeAsUpEnabled(bool showHomeAsUp)
 		{
 			homeAsUp = showHomeAsUp;
-		}
-
-		public void SetDisplayShowHomeEnabled(bool showHome)
-		{
 		}
 
 		public void SetDisplayUseLogoEnabled(bool useLogo)
@@ -489,11 +389,7 @@ namespace Android.App
 
 			public Android.Graphics.Drawables.Drawable Icon { get; private set; }
 
-			public Java.Lang.Object Tag { get; set; }
-
 			public event EventHandler<TabEventArgs> TabSelected;
-			public event EventHandler<TabEventArgs> TabUnselected;
-			public event EventHandler<TabEventArgs> TabReselected;
 
 			void Raise(EventHandler<TabEventArgs> e)
 			{
@@ -502,8 +398,6 @@ namespace Android.App
 			}
 
 			internal void RaiseSelected() { Raise(TabSelected); }
-			internal void RaiseUnselected() { Raise(TabUnselected); }
-			internal void RaiseReselected() { Raise(TabReselected); }
 
 			public Tab SetText(string text)
 			{
@@ -516,21 +410,10 @@ namespace Android.App
 				Icon = icon;
 				return this;
 			}
-
-			public Tab SetIcon(int resId)
-			{
-				Icon = bar.activity.Resources.GetDrawable(resId);
-				return this;
-			}
-
-			public void Select()
-			{
-				bar.SelectTab(this);
-			}
 		}
 	}
 
-	public class Dialog : Java.Lang.Object, IDialogInterface
+	public class Dialog : Java.Lang.Object
 	{
 		internal readonly Context context;
 		internal string title;
@@ -542,17 +425,6 @@ namespace Android.App
 			this.context = context;
 		}
 
-		public Context Context {
-			get { return context; }
-		}
-
-		public bool IsShowing {
-			get { return showing; }
-		}
-
-		public event EventHandler DismissEvent;
-		public event EventHandler CancelEvent;
-
 		public virtual void SetTitle(string title)
 		{
 			this.title = title;
@@ -561,10 +433,6 @@ namespace Android.App
 		public void SetCancelable(bool flag)
 		{
 			cancelable = flag;
-		}
-
-		public void SetCanceledOnTouchOutside(bool cancel)
-		{
 		}
 
 		public virtual void Show()
@@ -579,14 +447,11 @@ namespace Android.App
 
 		public void Dismiss()
 		{
-			if (ActivityStack.CloseDialog(this) && DismissEvent != null)
-				DismissEvent(this, EventArgs.Empty);
+			ActivityStack.CloseDialog(this);
 		}
 
 		public void Cancel()
 		{
-			if (CancelEvent != null)
-				CancelEvent(this, EventArgs.Empty);
 			Dismiss();
 		}
 
@@ -611,8 +476,6 @@ namespace Android.App
 		internal string message;
 		// BUTTON_POSITIVE (-1), BUTTON_NEGATIVE (-2), BUTTON_NEUTRAL (-3) in the order Android shows them.
 		internal readonly SortedDictionary<int, KeyValuePair<string, EventHandler<DialogClickEventArgs>>> buttons = new SortedDictionary<int, KeyValuePair<string, EventHandler<DialogClickEventArgs>>>();
-		internal string[] items;
-		internal EventHandler<DialogClickEventArgs> itemsHandler;
 
 		public AlertDialog(Context context) : base(context)
 		{
@@ -638,16 +501,6 @@ namespace Android.App
 			Button(-2, text, handler);
 		}
 
-		public void SetButton3(string text, EventHandler<DialogClickEventArgs> handler)
-		{
-			Button(-3, text, handler);
-		}
-
-		public void SetButton(int whichButton, string text, EventHandler<DialogClickEventArgs> handler)
-		{
-			Button(whichButton, text, handler);
-		}
-
 		static readonly int[] order = { -2, -3, -1 };
 
 		internal override string Describe()
@@ -658,8 +511,6 @@ namespace Android.App
 		internal override List<string> ButtonTexts()
 		{
 			var l = new List<string>();
-			if (items != null)
-				l.AddRange(items);
 			foreach (var w in order)
 				if (buttons.ContainsKey(w))
 					l.Add(buttons[w].Key);
@@ -668,15 +519,6 @@ namespace Android.App
 
 		internal override bool Press(string text)
 		{
-			if (items != null) {
-				int i = Array.IndexOf(items, text);
-				if (i >= 0) {
-					Dismiss();
-					if (itemsHandler != null)
-						itemsHandler(this, new DialogClickEventArgs(i));
-					return true;
-				}
-			}
 			foreach (var kv in buttons) {
 				if (string.Equals(kv.Value.Key, text, StringComparison.OrdinalIgnoreCase)) {
 					Dismiss();
@@ -694,8 +536,6 @@ namespace Android.App
 			string title, message;
 			bool cancelable = true;
 			readonly List<Tuple<int, string, EventHandler<DialogClickEventArgs>>> buttons = new List<Tuple<int, string, EventHandler<DialogClickEventArgs>>>();
-			string[] items;
-			EventHandler<DialogClickEventArgs> itemsHandler;
 
 			public Builder(Context context)
 			{
@@ -720,48 +560,14 @@ namespace Android.App
 				return this;
 			}
 
-			public Builder SetPositiveButton(string text, EventHandler<DialogClickEventArgs> handler)
-			{
-				buttons.Add(Tuple.Create(-1, text, handler));
-				return this;
-			}
-
-			public Builder SetNegativeButton(string text, EventHandler<DialogClickEventArgs> handler)
-			{
-				buttons.Add(Tuple.Create(-2, text, handler));
-				return this;
-			}
-
-			public Builder SetNeutralButton(string text, EventHandler<DialogClickEventArgs> handler)
-			{
-				buttons.Add(Tuple.Create(-3, text, handler));
-				return this;
-			}
-
-			public Builder SetItems(string[] items, EventHandler<DialogClickEventArgs> handler)
-			{
-				this.items = items;
-				itemsHandler = handler;
-				return this;
-			}
-
 			public AlertDialog Create()
 			{
 				var d = new AlertDialog(context);
 				d.title = title;
 				d.message = message;
 				d.cancelable = cancelable;
-				d.items = items;
-				d.itemsHandler = itemsHandler;
 				foreach (var b in buttons)
 					d.Button(b.Item1, b.Item2, b.Item3);
-				return d;
-			}
-
-			public AlertDialog Show()
-			{
-				var d = Create();
-				d.Show();
 				return d;
 			}
 		}
@@ -769,8 +575,6 @@ namespace Android.App
 
 	public class ProgressDialog : AlertDialog
 	{
-		public const int StyleSpinner = 0;
-		public const int StyleHorizontal = 1;
 
 		int progress, max = 100;
 		bool indeterminate;
@@ -794,24 +598,6 @@ namespace Android.App
 			set { indeterminate = value; }
 		}
 
-		public void SetProgressStyle(ProgressDialogStyle style)
-		{
-		}
-
-		public void SetProgressStyle(int style)
-		{
-		}
-
-		public void IncrementProgressBy(int diff)
-		{
-			Progress = progress + diff;
-		}
-
-		public static ProgressDialog Show(Context context, string title, string message)
-		{
-			return Show(context, title, message, false);
-		}
-
 		public static ProgressDialog Show(Context context, string title, string message, bool indeterminate)
 		{
 			var d = new ProgressDialog(context);
@@ -822,26 +608,9 @@ namespace Android.App
 			return d;
 		}
 
-		public static ProgressDialog Show(Context context, string title, string message, bool indeterminate, bool cancelable)
-		{
-			var d = new ProgressDialog(context);
-			d.SetTitle(title);
-			d.SetMessage(message);
-			d.indeterminate = indeterminate;
-			d.cancelable = cancelable;
-			d.Show();
-			return d;
-		}
-
 		internal override string Describe()
 		{
 			return base.Describe() + (indeterminate ? " (progress)" : " (progress " + progress + "/" + max + ")");
 		}
-	}
-
-	public enum ProgressDialogStyle
-	{
-		Spinner = 0,
-		Horizontal = 1
 	}
 }

@@ -13,8 +13,6 @@ namespace Android.Content
 	public class Context : Java.Lang.Object
 	{
 		public const string ConnectivityService = "connectivity";
-		public const string LayoutInflaterService = "layout_inflater";
-		public const string BluetoothService = "bluetooth";
 
 		public virtual AssetManager Assets {
 			get { return AssetManager.Instance; }
@@ -31,15 +29,6 @@ namespace Android.Content
 			}
 		}
 
-		public virtual Java.IO.File GetExternalFilesDir(string type)
-		{
-			var p = Path.Combine(AndroidHost.ExternalDir, "Android", "data", PackageName, "files");
-			if (type != null)
-				p = Path.Combine(p, type);
-			Directory.CreateDirectory(p);
-			return new Java.IO.File(p);
-		}
-
 		public virtual PackageManager PackageManager {
 			get { return PackageManager.Instance; }
 		}
@@ -52,24 +41,13 @@ namespace Android.Content
 			get { return ContentResolver.Instance; }
 		}
 
-		public virtual Context ApplicationContext {
-			get { return Application.Context; }
-		}
-
 		public virtual Java.Lang.Object GetSystemService(string name)
 		{
 			switch (name) {
 			case ConnectivityService:
 				return new Android.Net.ConnectivityManager();
-			case LayoutInflaterService:
-				return new Android.Views.LayoutInflater(this);
 			}
 			return null;
-		}
-
-		public virtual string GetString(int resId)
-		{
-			return Resources.GetString(resId);
 		}
 
 		public virtual Intent RegisterReceiver(BroadcastReceiver receiver, IntentFilter filter)
@@ -127,21 +105,15 @@ namespace Android.Content
 	public class Intent : Java.Lang.Object
 	{
 		public const string ActionSend = "android.intent.action.SEND";
-		public const string ActionView = "android.intent.action.VIEW";
-		public const string ActionMain = "android.intent.action.MAIN";
 		public const string ActionCreateDocument = "android.intent.action.CREATE_DOCUMENT";
-		public const string ActionChooser = "android.intent.action.CHOOSER";
 		public const string CategoryOpenable = "android.intent.category.OPENABLE";
 		public const string ExtraSubject = "android.intent.extra.SUBJECT";
 		public const string ExtraText = "android.intent.extra.TEXT";
 		public const string ExtraStream = "android.intent.extra.STREAM";
 		public const string ExtraTitle = "android.intent.extra.TITLE";
-		public const string ExtraEmail = "android.intent.extra.EMAIL";
-		public const string ExtraIntent = "android.intent.extra.INTENT";
 
 		Bundle extras;
 		internal Type component;
-		internal readonly List<string> categories = new List<string>();
 
 		public Intent()
 		{
@@ -150,12 +122,6 @@ namespace Android.Content
 		public Intent(string action)
 		{
 			Action = action;
-		}
-
-		public Intent(string action, Android.Net.Uri uri)
-		{
-			Action = action;
-			Data = uri;
 		}
 
 		public Intent(Context packageContext, Type type)
@@ -171,10 +137,6 @@ namespace Android.Content
 
 		public Bundle Extras {
 			get { return extras == null ? null : new Bundle(extras); }
-		}
-
-		public ICollection<string> Categories {
-			get { return categories; }
 		}
 
 		internal Type Component {
@@ -196,38 +158,9 @@ namespace Android.Content
 
 		public Intent PutExtra(string name, string value) { return Put(name, value); }
 		public Intent PutExtra(string name, int value) { return Put(name, value); }
-		public Intent PutExtra(string name, long value) { return Put(name, value); }
-		public Intent PutExtra(string name, bool value) { return Put(name, value); }
-		public Intent PutExtra(string name, double value) { return Put(name, value); }
-		public Intent PutExtra(string name, float value) { return Put(name, value); }
-		public Intent PutExtra(string name, string[] value) { return Put(name, value); }
-		public Intent PutExtra(string name, int[] value) { return Put(name, value); }
-		public Intent PutExtra(string name, byte[] value) { return Put(name, value); }
 		public Intent PutExtra(string name, IParcelable value) { return Put(name, value); }
-		public Intent PutExtra(string name, Bundle value) { return Put(name, value); }
 
-		public Intent PutExtras(Bundle extras)
-		{
-			foreach (var k in extras.KeySet())
-				Put(k, extras.GetRaw(k));
-			return this;
-		}
-
-		public string GetStringExtra(string name) { return GetExtra(name) as string; }
-		public int GetIntExtra(string name, int defaultValue) { var v = GetExtra(name); return v is int ? (int)v : defaultValue; }
-		public long GetLongExtra(string name, long defaultValue) { var v = GetExtra(name); return v is long ? (long)v : v is int ? (int)v : defaultValue; }
-		public bool GetBooleanExtra(string name, bool defaultValue) { var v = GetExtra(name); return v is bool ? (bool)v : defaultValue; }
-		public double GetDoubleExtra(string name, double defaultValue) { var v = GetExtra(name); return v is double ? (double)v : defaultValue; }
-		public string[] GetStringArrayExtra(string name) { return GetExtra(name) as string[]; }
-		public int[] GetIntArrayExtra(string name) { return GetExtra(name) as int[]; }
-		public byte[] GetByteArrayExtra(string name) { return GetExtra(name) as byte[]; }
 		public Java.Lang.Object GetParcelableExtra(string name) { return GetExtra(name) as Java.Lang.Object; }
-		public Bundle GetBundleExtra(string name) { return GetExtra(name) as Bundle; }
-
-		public bool HasExtra(string name)
-		{
-			return extras != null && extras.ContainsKey(name);
-		}
 
 		public Intent SetType(string type)
 		{
@@ -235,50 +168,10 @@ namespace Android.Content
 			return this;
 		}
 
-		public Intent SetAction(string action)
-		{
-			Action = action;
-			return this;
-		}
-
-		public Intent SetData(Android.Net.Uri data)
-		{
-			Data = data;
-			return this;
-		}
-
 		public Intent AddCategory(string category)
 		{
-			categories.Add(category);
 			return this;
 		}
-
-		public Intent SetFlags(ActivityFlags flags)
-		{
-			return this;
-		}
-
-		public Intent AddFlags(ActivityFlags flags)
-		{
-			return this;
-		}
-
-		public static Intent CreateChooser(Intent target, string title)
-		{
-			var i = new Intent(ActionChooser);
-			i.Put(ExtraIntent, target);
-			i.Put(ExtraTitle, title);
-			return i;
-		}
-	}
-
-	[Flags]
-	public enum ActivityFlags
-	{
-		NewTask = 0x10000000,
-		ClearTop = 0x04000000,
-		SingleTop = 0x20000000,
-		NoHistory = 0x40000000
 	}
 
 	public class ContentResolver : Java.Lang.Object
@@ -300,17 +193,6 @@ namespace Android.Content
 			Directory.CreateDirectory(Path.GetDirectoryName(p));
 			return new FileStream(p, FileMode.Create, FileAccess.Write);
 		}
-
-		public Stream OpenInputStream(Android.Net.Uri uri)
-		{
-			return new FileStream(PathOf(uri), FileMode.Open, FileAccess.Read);
-		}
-	}
-
-	public interface IDialogInterface : Java.Lang.IJavaObject
-	{
-		void Dismiss();
-		void Cancel();
 	}
 
 	public class DialogClickEventArgs : EventArgs
@@ -367,13 +249,6 @@ namespace Android.Content.PM
 		FullSensor = 10
 	}
 
-	public class PackageInfo : Java.Lang.Object
-	{
-		public string VersionName;
-		public int VersionCode;
-		public string PackageName;
-	}
-
 	public class PackageManager : Java.Lang.Object
 	{
 		internal static readonly PackageManager Instance = new PackageManager();
@@ -383,17 +258,6 @@ namespace Android.Content.PM
 		{
 			return Manifest.Permissions.Contains(permName) ? Permission.Granted : Permission.Denied;
 		}
-
-		public PackageInfo GetPackageInfo(string packageName, PackageInfoFlags flags)
-		{
-			return new PackageInfo { PackageName = packageName, VersionName = Manifest.VersionName, VersionCode = Manifest.VersionCode };
-		}
-	}
-
-	[Flags]
-	public enum PackageInfoFlags
-	{
-		Activities = 1
 	}
 }
 
@@ -437,19 +301,6 @@ namespace Android.Content.Res
 		{
 			return new Android.Graphics.Drawables.Drawable { Name = AppResources.Name("Drawable", id) };
 		}
-
-		public string GetString(int id)
-		{
-			return AppResources.StringValue(id);
-		}
-
-		public Android.Util.DisplayMetrics DisplayMetrics {
-			get { return new Android.Util.DisplayMetrics(); }
-		}
-
-		public Configuration Configuration {
-			get { return new Configuration(); }
-		}
 	}
 
 	public partial class Resources
@@ -460,17 +311,5 @@ namespace Android.Content.Res
 			{
 			}
 		}
-	}
-
-	public class Configuration : Java.Lang.Object
-	{
-		public Android.Content.Res.Orientation Orientation = Android.Content.Res.Orientation.Portrait;
-	}
-
-	public enum Orientation
-	{
-		Undefined = 0,
-		Portrait = 1,
-		Landscape = 2
 	}
 }

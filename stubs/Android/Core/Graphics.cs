@@ -13,66 +13,12 @@ namespace Android.Graphics
 			this.argb = argb;
 		}
 
-		public Color(int r, int g, int b) : this(r, g, b, 255)
-		{
-		}
-
-		public Color(int r, int g, int b, int a)
-		{
-			argb = (a & 255) << 24 | (r & 255) << 16 | (g & 255) << 8 | (b & 255);
-		}
-
-		public byte A { get { return (byte)(argb >> 24); } }
-		public byte R { get { return (byte)(argb >> 16); } }
-		public byte G { get { return (byte)(argb >> 8); } }
-		public byte B { get { return (byte)argb; } }
-
 		public int ToArgb()
 		{
 			return argb;
 		}
 
-		public static Color Argb(int alpha, int red, int green, int blue)
-		{
-			return new Color(red, green, blue, alpha);
-		}
-
-		public static Color Rgb(int red, int green, int blue)
-		{
-			return new Color(red, green, blue);
-		}
-
-		public static Color ParseColor(string colorString)
-		{
-			var s = colorString.TrimStart('#');
-			int v = Convert.ToInt32(s, 16);
-			if (s.Length == 6)
-				v |= unchecked((int)0xff000000);
-			return new Color(v);
-		}
-
-		public static implicit operator int(Color c)
-		{
-			return c.argb;
-		}
-
 		public static Color Transparent { get { return new Color(0); } }
-		public static Color Black { get { return new Color(unchecked((int)0xff000000)); } }
-		public static Color White { get { return new Color(unchecked((int)0xffffffff)); } }
-		public static Color Red { get { return new Color(unchecked((int)0xffff0000)); } }
-		public static Color Green { get { return new Color(unchecked((int)0xff00ff00)); } }
-		public static Color Blue { get { return new Color(unchecked((int)0xff0000ff)); } }
-		public static Color Gray { get { return new Color(unchecked((int)0xff888888)); } }
-		public static Color LightGray { get { return new Color(unchecked((int)0xffcccccc)); } }
-		public static Color DarkGray { get { return new Color(unchecked((int)0xff444444)); } }
-	}
-
-	public enum TypefaceStyle
-	{
-		Normal = 0,
-		Bold = 1,
-		Italic = 2,
-		BoldItalic = 3
 	}
 
 	public class Typeface : Java.Lang.Object
@@ -80,7 +26,6 @@ namespace Android.Graphics
 		internal string name;
 
 		public static readonly Typeface Default = new Typeface { name = "default" };
-		public static readonly Typeface DefaultBold = new Typeface { name = "default-bold" };
 
 		// Android throws when the asset font is missing; so does this.
 		public static Typeface CreateFromAsset(Android.Content.Res.AssetManager mgr, string path)
@@ -88,11 +33,6 @@ namespace Android.Graphics
 			if (!File.Exists(Android.Content.Res.AssetManager.PathOf(path)))
 				throw new Java.Lang.RuntimeException("Font asset not found " + path);
 			return new Typeface { name = path };
-		}
-
-		public static Typeface Create(Typeface family, TypefaceStyle style)
-		{
-			return new Typeface { name = (family == null ? "default" : family.name) + "-" + style };
 		}
 
 		public override string ToString()
@@ -108,21 +48,12 @@ namespace Android.Graphics
 		public int Width { get; internal set; }
 		public int Height { get; internal set; }
 
-		public int GetPixel(int x, int y)
-		{
-			return pixels[y * Width + x];
-		}
-
 		// As Android: pixels[offset + (y - top) * stride + (x - left)], ARGB ints.
 		public void GetPixels(int[] pixels, int offset, int stride, int x, int y, int width, int height)
 		{
 			for (int row = 0; row < height; row++)
 				for (int col = 0; col < width; col++)
 					pixels[offset + row * stride + col] = this.pixels[(y + row) * Width + x + col];
-		}
-
-		public void Recycle()
-		{
 		}
 	}
 
@@ -156,14 +87,6 @@ namespace Android.Graphics
 			int h = data[20] << 24 | data[21] << 16 | data[22] << 8 | data[23];
 			return new Bitmap { Width = w, Height = h, pixels = new int[w * h] };
 		}
-
-		public static Bitmap DecodeFile(string pathName)
-		{
-			if (!File.Exists(pathName))
-				return null;
-			using (var s = File.OpenRead(pathName))
-				return DecodeStream(s);
-		}
 	}
 }
 
@@ -196,9 +119,6 @@ namespace Android.Graphics.Drawables
 
 	public class LayerDrawable : Drawable
 	{
-		public LayerDrawable(Drawable[] layers)
-		{
-		}
 
 		public bool SetDrawableByLayerId(int id, Drawable drawable)
 		{

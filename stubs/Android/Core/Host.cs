@@ -157,21 +157,14 @@ namespace StandIn.Host
 		// Intents no activity of the app takes: another app's part, played here.
 		static void OtherApp(Activity caller, Intent intent, int requestCode)
 		{
-			if (intent.Action == Intent.ActionChooser) {
-				var inner = intent.GetExtra(Intent.ExtraIntent) as Intent;
-				AndroidHost.Event("chooser: " + intent.GetStringExtra(Intent.ExtraTitle));
-				if (inner != null)
-					OtherApp(caller, inner, requestCode);
-				return;
-			}
 			if (intent.Action == Intent.ActionSend) {
 				var stream = intent.GetExtra(Intent.ExtraStream);
-				AndroidHost.Event("intent sent: ACTION_SEND type=" + intent.Type + " subject=\"" + intent.GetStringExtra(Intent.ExtraSubject)
-					+ "\" text=\"" + intent.GetStringExtra(Intent.ExtraText) + "\" stream=" + (stream == null ? "none" : stream.ToString()));
+				AndroidHost.Event("intent sent: ACTION_SEND type=" + intent.Type + " subject=\"" + intent.GetExtra(Intent.ExtraSubject)
+					+ "\" text=\"" + intent.GetExtra(Intent.ExtraText) + "\" stream=" + (stream == null ? "none" : stream.ToString()));
 				return;
 			}
 			if (intent.Action == Intent.ActionCreateDocument) {
-				var name = intent.GetStringExtra(Intent.ExtraTitle) ?? "document";
+				var name = intent.GetExtra(Intent.ExtraTitle) as string ?? "document";
 				var dir = Path.Combine(AndroidHost.DataDir, "Documents");
 				Directory.CreateDirectory(dir);
 				var path = Path.Combine(dir, name);

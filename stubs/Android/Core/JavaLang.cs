@@ -61,11 +61,6 @@ namespace Java.Lang
 		{
 		}
 
-		public virtual Java.Lang.String ToJavaString()
-		{
-			return new Java.Lang.String(ToString());
-		}
-
 		public override string ToString()
 		{
 			return boxed != null ? boxed.ToString() : base.ToString();
@@ -95,23 +90,11 @@ namespace Java.Lang
 		}
 
 		public static implicit operator Object(string value) { return value == null ? null : new Java.Lang.String(value); }
-		public static implicit operator Object(bool value) { return Box(value); }
 		public static implicit operator Object(int value) { return Box(value); }
-		public static implicit operator Object(long value) { return Box(value); }
-		public static implicit operator Object(float value) { return Box(value); }
-		public static implicit operator Object(double value) { return Box(value); }
 		public static implicit operator Object(byte[] value) { return Box(value); }
-		public static implicit operator Object(int[] value) { return Box(value); }
-		public static implicit operator Object(string[] value) { return Box(value); }
 		public static explicit operator string(Object value) { return value == null ? null : value.ToString(); }
-		public static explicit operator bool(Object value) { return Unbox<bool>(value); }
 		public static explicit operator int(Object value) { return Unbox<int>(value); }
-		public static explicit operator long(Object value) { return Unbox<long>(value); }
-		public static explicit operator float(Object value) { return Unbox<float>(value); }
-		public static explicit operator double(Object value) { return Unbox<double>(value); }
 		public static explicit operator byte[](Object value) { return Unbox<byte[]>(value); }
-		public static explicit operator int[](Object value) { return Unbox<int[]>(value); }
-		public static explicit operator string[](Object value) { return Unbox<string[]>(value); }
 	}
 
 	public interface ICharSequence : IJavaObject
@@ -131,21 +114,6 @@ namespace Java.Lang
 		void Run();
 	}
 
-	public class Runnable : Object, IRunnable
-	{
-		readonly Action handler;
-
-		public Runnable(Action handler)
-		{
-			this.handler = handler;
-		}
-
-		public void Run()
-		{
-			handler();
-		}
-	}
-
 	public class Thread : Object, IRunnable
 	{
 		System.Threading.Thread thread;
@@ -157,16 +125,6 @@ namespace Java.Lang
 		{
 		}
 
-		public Thread(Action runHandler)
-		{
-			action = runHandler;
-		}
-
-		public Thread(IRunnable runnable)
-		{
-			target = runnable;
-		}
-
 		public string Name {
 			get { return name ?? "Thread"; }
 			set {
@@ -174,10 +132,6 @@ namespace Java.Lang
 				if (thread != null && thread.Name == null)
 					thread.Name = value;
 			}
-		}
-
-		public bool IsAlive {
-			get { return thread != null && thread.IsAlive; }
 		}
 
 		public virtual void Run()
@@ -201,23 +155,6 @@ namespace Java.Lang
 			if (name != null)
 				thread.Name = name;
 			thread.Start();
-		}
-
-		public void Interrupt()
-		{
-			if (thread != null)
-				thread.Interrupt();
-		}
-
-		public void Join()
-		{
-			if (thread != null)
-				thread.Join();
-		}
-
-		public static void Sleep(long millis)
-		{
-			System.Threading.Thread.Sleep((int)millis);
 		}
 	}
 
@@ -268,12 +205,6 @@ namespace Java.Lang
 	{
 		public IllegalArgumentException() { }
 		public IllegalArgumentException(string message) : base(message) { }
-	}
-
-	public class IllegalStateException : RuntimeException
-	{
-		public IllegalStateException() { }
-		public IllegalStateException(string message) : base(message) { }
 	}
 
 	public class ReflectiveOperationException : Exception

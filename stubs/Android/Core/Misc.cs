@@ -1,4 +1,4 @@
-// Stand-in for Android.Util (Log into the data folder's logcat.txt, IAttributeSet, DisplayMetrics), Android.Runtime attributes, Android.Text and Android.Animation (animations end at once).
+// Stand-in for Android.Util (Log into the data folder's logcat.txt, IAttributeSet), Android.Runtime.ResourceIdManager, Android.Text (Html) and Android.Animation (animations end at once).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -22,16 +22,9 @@ namespace Android.Util
 			return 0;
 		}
 
-		public static int Verbose(string tag, string msg) { return Write("V", tag, msg); }
 		public static int Verbose(string tag, string format, params object[] args) { return Write("V", tag, string.Format(format, args)); }
 		public static int Debug(string tag, string msg) { return Write("D", tag, msg); }
-		public static int Debug(string tag, string format, params object[] args) { return Write("D", tag, string.Format(format, args)); }
-		public static int Info(string tag, string msg) { return Write("I", tag, msg); }
-		public static int Info(string tag, string format, params object[] args) { return Write("I", tag, string.Format(format, args)); }
-		public static int Warn(string tag, string msg) { return Write("W", tag, msg); }
-		public static int Warn(string tag, string format, params object[] args) { return Write("W", tag, string.Format(format, args)); }
 		public static int Error(string tag, string msg) { return Write("E", tag, msg); }
-		public static int Error(string tag, string format, params object[] args) { return Write("E", tag, string.Format(format, args)); }
 	}
 
 	public interface IAttributeSet : Java.Lang.IJavaObject
@@ -41,61 +34,10 @@ namespace Android.Util
 		string GetAttributeValue(int index);
 		string GetAttributeValue(string namespaceURI, string name);
 	}
-
-	public class DisplayMetrics : Java.Lang.Object
-	{
-		public int WidthPixels = 1080;
-		public int HeightPixels = 1920;
-		public float Density = 3f;
-		public float ScaledDensity = 3f;
-		public int DensityDpi = 480;
-	}
-
-	public enum ComplexUnitType
-	{
-		Px = 0,
-		Dip = 1,
-		Sp = 2,
-		Pt = 3,
-		In = 4,
-		Mm = 5
-	}
-
-	public static class TypedValue
-	{
-		public static float ApplyDimension(ComplexUnitType unit, float value, DisplayMetrics metrics)
-		{
-			return unit == ComplexUnitType.Px ? value : value * metrics.Density;
-		}
-	}
 }
 
 namespace Android.Runtime
 {
-	[AttributeUsage(AttributeTargets.All)]
-	public sealed class RegisterAttribute : Attribute
-	{
-		public RegisterAttribute(string name)
-		{
-			Name = name;
-		}
-
-		public RegisterAttribute(string name, string signature, string connector)
-		{
-			Name = name;
-		}
-
-		public string Name { get; private set; }
-		public bool DoNotGenerateAcw { get; set; }
-	}
-
-	[AttributeUsage(AttributeTargets.All)]
-	public sealed class PreserveAttribute : Attribute
-	{
-		public bool AllMembers { get; set; }
-		public bool Conditional { get; set; }
-	}
-
 	public static class ResourceIdManager
 	{
 		public static void UpdateIdValues()
@@ -106,22 +48,6 @@ namespace Android.Runtime
 
 namespace Android.Text
 {
-	public class TextChangedEventArgs : EventArgs
-	{
-		public TextChangedEventArgs(Java.Lang.ICharSequence text, int start, int before, int after)
-		{
-			Text = text == null ? new char[0] : text.ToString().ToCharArray();
-			Start = start;
-			BeforeCount = before;
-			AfterCount = after;
-		}
-
-		public IEnumerable<char> Text { get; private set; }
-		public int Start { get; private set; }
-		public int BeforeCount { get; private set; }
-		public int AfterCount { get; private set; }
-	}
-
 	public interface ISpanned : Java.Lang.ICharSequence
 	{
 	}
@@ -152,21 +78,13 @@ namespace Android.Text
 			return new Spanned(System.Net.WebUtility.HtmlDecode(s).Trim());
 		}
 	}
-
-	public enum InputTypes
-	{
-		ClassText = 1,
-		ClassNumber = 2
-	}
 }
 
 namespace Android.Animation
 {
 	public class Animator : Java.Lang.Object
 	{
-		public event EventHandler AnimationStart;
 		public event EventHandler AnimationEnd;
-		public event EventHandler AnimationCancel;
 
 		internal bool running;
 
@@ -175,8 +93,6 @@ namespace Android.Animation
 		public virtual void Start()
 		{
 			running = true;
-			if (AnimationStart != null)
-				AnimationStart(this, EventArgs.Empty);
 			Apply();
 			Android.OS.Looper.MainLooper.Enqueue(() => {
 				if (!running)
@@ -196,18 +112,8 @@ namespace Android.Animation
 			if (!running)
 				return;
 			running = false;
-			if (AnimationCancel != null)
-				AnimationCancel(this, EventArgs.Empty);
 			if (AnimationEnd != null)
 				AnimationEnd(this, EventArgs.Empty);
-		}
-
-		public virtual void End()
-		{
-		}
-
-		public bool IsRunning {
-			get { return running; }
 		}
 	}
 
@@ -220,8 +126,6 @@ namespace Android.Animation
 			Duration = duration;
 			return this;
 		}
-
-		public long StartDelay { get; set; }
 	}
 
 	// Ends at once: Start sets the final value and raises AnimationEnd.
@@ -232,11 +136,6 @@ namespace Android.Animation
 		object final;
 
 		public static ObjectAnimator OfInt(Java.Lang.Object target, string propertyName, params int[] values)
-		{
-			return new ObjectAnimator { target = target, property = propertyName, final = values[values.Length - 1] };
-		}
-
-		public static ObjectAnimator OfFloat(Java.Lang.Object target, string propertyName, params float[] values)
 		{
 			return new ObjectAnimator { target = target, property = propertyName, final = values[values.Length - 1] };
 		}

@@ -31,10 +31,6 @@ namespace Android.OS
 			return current;
 		}
 
-		public Java.Lang.Thread Thread {
-			get { return null; }
-		}
-
 		internal bool IsCurrent {
 			get { return System.Threading.Thread.CurrentThread == thread; }
 		}
@@ -71,12 +67,6 @@ namespace Android.OS
 				queue.Insert(i, e);
 				Monitor.PulseAll(queue);
 			}
-		}
-
-		internal void Remove(object token)
-		{
-			lock (queue)
-				queue.RemoveAll(e => token == null || e.Token == token);
 		}
 
 		// Runs an action on this looper and waits for it (at once when already on it).
@@ -142,7 +132,6 @@ namespace Android.OS
 	public class Handler : Java.Lang.Object
 	{
 		readonly Looper looper;
-		readonly Action<Message> callback;
 
 		public Handler() : this(Looper.MyLooper() ?? Looper.MainLooper)
 		{
@@ -153,24 +142,8 @@ namespace Android.OS
 			this.looper = looper;
 		}
 
-		public Handler(Action<Message> handler) : this()
-		{
-			callback = handler;
-		}
-
-		public Looper Looper {
-			get { return looper; }
-		}
-
 		public virtual void HandleMessage(Message msg)
 		{
-			if (callback != null)
-				callback(msg);
-		}
-
-		public virtual void DispatchMessage(Message msg)
-		{
-			HandleMessage(msg);
 		}
 
 		public bool Post(Action action)
@@ -179,45 +152,9 @@ namespace Android.OS
 			return true;
 		}
 
-		public bool Post(Java.Lang.IRunnable r)
-		{
-			return Post(r.Run);
-		}
-
-		public bool PostDelayed(Action action, long delayMillis)
-		{
-			looper.Enqueue(action, delayMillis, this);
-			return true;
-		}
-
-		public bool PostDelayed(Java.Lang.IRunnable r, long delayMillis)
-		{
-			return PostDelayed(r.Run, delayMillis);
-		}
-
-		public void RemoveCallbacksAndMessages(Java.Lang.Object token)
-		{
-			looper.Remove(this);
-		}
-
-		public Message ObtainMessage()
-		{
-			return new Message { Target = this };
-		}
-
 		public Message ObtainMessage(int what)
 		{
 			return new Message { Target = this, What = what };
-		}
-
-		public Message ObtainMessage(int what, Java.Lang.Object obj)
-		{
-			return new Message { Target = this, What = what, Obj = obj };
-		}
-
-		public Message ObtainMessage(int what, int arg1, int arg2)
-		{
-			return new Message { Target = this, What = what, Arg1 = arg1, Arg2 = arg2 };
 		}
 
 		public Message ObtainMessage(int what, int arg1, int arg2, Java.Lang.Object obj)
@@ -227,19 +164,9 @@ namespace Android.OS
 
 		public bool SendMessage(Message msg)
 		{
-			return SendMessageDelayed(msg, 0);
-		}
-
-		public bool SendMessageDelayed(Message msg, long delayMillis)
-		{
 			msg.Target = this;
-			looper.Enqueue(() => DispatchMessage(msg), delayMillis, this);
+			looper.Enqueue(() => HandleMessage(msg), 0, this);
 			return true;
-		}
-
-		public bool SendEmptyMessage(int what)
-		{
-			return SendMessage(ObtainMessage(what));
 		}
 	}
 
@@ -250,12 +177,6 @@ namespace Android.OS
 		public int Arg2 { get; set; }
 		public Java.Lang.Object Obj { get; set; }
 		public Handler Target { get; set; }
-		public Bundle Data { get; set; }
-
-		public static Message Obtain()
-		{
-			return new Message();
-		}
 
 		public void SendToTarget()
 		{
@@ -277,16 +198,6 @@ namespace Android.OS
 				values[kv.Key] = kv.Value;
 		}
 
-		public ICollection<string> KeySet()
-		{
-			return values.Keys;
-		}
-
-		public bool ContainsKey(string key)
-		{
-			return values.ContainsKey(key);
-		}
-
 		object Get(string key)
 		{
 			object v;
@@ -294,31 +205,7 @@ namespace Android.OS
 			return v;
 		}
 
-		public void PutString(string key, string value) { values[key] = value; }
-		public void PutInt(string key, int value) { values[key] = value; }
-		public void PutLong(string key, long value) { values[key] = value; }
-		public void PutBoolean(string key, bool value) { values[key] = value; }
-		public void PutDouble(string key, double value) { values[key] = value; }
-		public void PutFloat(string key, float value) { values[key] = value; }
-		public void PutStringArray(string key, string[] value) { values[key] = value; }
-		public void PutIntArray(string key, int[] value) { values[key] = value; }
-		public void PutByteArray(string key, byte[] value) { values[key] = value; }
-		public void PutParcelable(string key, IParcelable value) { values[key] = value; }
-
 		public string GetString(string key) { return Get(key) as string; }
-		public string GetString(string key, string defaultValue) { return Get(key) as string ?? defaultValue; }
-		public int GetInt(string key) { return GetInt(key, 0); }
-		public int GetInt(string key, int defaultValue) { var v = Get(key); return v is int ? (int)v : defaultValue; }
-		public long GetLong(string key) { return GetLong(key, 0); }
-		public long GetLong(string key, long defaultValue) { var v = Get(key); return v is long ? (long)v : v is int ? (int)v : defaultValue; }
-		public bool GetBoolean(string key) { return GetBoolean(key, false); }
-		public bool GetBoolean(string key, bool defaultValue) { var v = Get(key); return v is bool ? (bool)v : defaultValue; }
-		public double GetDouble(string key) { var v = Get(key); return v is double ? (double)v : 0; }
-		public float GetFloat(string key) { var v = Get(key); return v is float ? (float)v : 0; }
-		public string[] GetStringArray(string key) { return Get(key) as string[]; }
-		public int[] GetIntArray(string key) { return Get(key) as int[]; }
-		public byte[] GetByteArray(string key) { return Get(key) as byte[]; }
-		public Java.Lang.Object GetParcelable(string key) { return Get(key) as Java.Lang.Object; }
 		internal object GetRaw(string key) { return Get(key); }
 		internal void PutRaw(string key, object value) { values[key] = value; }
 	}
@@ -329,53 +216,24 @@ namespace Android.OS
 
 	public enum BuildVersionCodes
 	{
-		Base = 1,
-		Honeycomb = 11,
-		IceCreamSandwich = 14,
-		JellyBean = 16,
-		Kitkat = 19,
-		Lollipop = 21,
-		M = 23,
-		N = 24,
-		O = 26,
-		P = 28,
-		Q = 29
+		JellyBeanMr2 = 18,
+		Lollipop = 21
 	}
 
 	public static class Build
 	{
-		public static string Model = "StandIn";
-		public static string Manufacturer = "StandIn";
-
 		public static class VERSION
 		{
 			public static BuildVersionCodes SdkInt {
 				get { return BuildVersionCodes.Lollipop; }
-			}
-
-			public static string Release {
-				get { return "5.0"; }
 			}
 		}
 	}
 
 	public static class Environment
 	{
-		public static string DirectoryDocuments = "Documents";
-		public static string DirectoryDownloads = "Download";
-		public static string MediaMounted = "mounted";
-
 		public static Java.IO.File ExternalStorageDirectory {
 			get { return new Java.IO.File(StandIn.Host.AndroidHost.ExternalDir); }
-		}
-
-		public static string ExternalStorageState {
-			get { return MediaMounted; }
-		}
-
-		public static Java.IO.File GetExternalStoragePublicDirectory(string type)
-		{
-			return new Java.IO.File(System.IO.Path.Combine(StandIn.Host.AndroidHost.ExternalDir, type));
 		}
 	}
 }

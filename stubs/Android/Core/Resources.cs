@@ -240,8 +240,6 @@ namespace StandIn.Host
 				float.TryParse(a["layout_weight"] ?? "0", System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out weight);
 				return new LinearLayout.LayoutParams(w, h, weight);
 			}
-			if (parent is RelativeLayout)
-				return new RelativeLayout.LayoutParams(w, h);
 			return new ViewGroup.LayoutParams(w, h);
 		}
 
@@ -267,10 +265,6 @@ namespace StandIn.Host
 				case "text":
 					if (v is TextView)
 						((TextView)v).Text = Text(value);
-					break;
-				case "hint":
-					if (v is TextView)
-						((TextView)v).Hint = Text(value);
 					break;
 				case "visibility":
 					v.Visibility = value == "gone" ? ViewStates.Gone : value == "invisible" ? ViewStates.Invisible : ViewStates.Visible;
@@ -306,9 +300,7 @@ namespace StandIn.Host
 						((ProgressBar)v).horizontal = value.Contains("Horizontal");
 					break;
 				case "checked":
-					if (v is CompoundButton)
-						((CompoundButton)v).Checked = value == "true";
-					else if (v is CheckedTextView)
+					if (v is CheckedTextView)
 						((CheckedTextView)v).Checked = value == "true";
 					break;
 				}
@@ -355,14 +347,9 @@ namespace StandIn.Host
 		internal string header;
 		internal IContextMenuContextMenuInfo info;
 
-		public IMenuItem Add(string title)
-		{
-			return Add(0, 0, 0, title);
-		}
-
 		public IMenuItem Add(int groupId, int itemId, int order, string title)
 		{
-			var i = new MenuItem(itemId, groupId, title, info);
+			var i = new MenuItem(itemId, title, info);
 			items.Add(i);
 			return i;
 		}
@@ -372,24 +359,9 @@ namespace StandIn.Host
 			return items.Find(i => i.ItemId == id);
 		}
 
-		public IMenuItem GetItem(int index)
-		{
-			return items[index];
-		}
-
 		public int Size()
 		{
 			return items.Count;
-		}
-
-		public void Clear()
-		{
-			items.Clear();
-		}
-
-		public void RemoveItem(int id)
-		{
-			items.RemoveAll(i => i.ItemId == id);
 		}
 
 		public IContextMenu SetHeaderTitle(string title)
@@ -406,19 +378,17 @@ namespace StandIn.Host
 
 	public class MenuItem : Java.Lang.Object, IMenuItem
 	{
-		bool visible = true, enabled = true;
+		bool visible = true;
 		string title;
 
-		internal MenuItem(int id, int groupId, string title, IContextMenuContextMenuInfo info)
+		internal MenuItem(int id, string title, IContextMenuContextMenuInfo info)
 		{
 			ItemId = id;
-			GroupId = groupId;
 			this.title = title;
 			MenuInfo = info;
 		}
 
 		public int ItemId { get; private set; }
-		public int GroupId { get; private set; }
 		public IContextMenuContextMenuInfo MenuInfo { get; private set; }
 
 		public string TitleFormatted {
@@ -429,35 +399,10 @@ namespace StandIn.Host
 			get { return visible; }
 		}
 
-		public bool IsEnabled {
-			get { return enabled; }
-		}
-
 		public IMenuItem SetVisible(bool visible)
 		{
 			this.visible = visible;
 			return this;
-		}
-
-		public IMenuItem SetEnabled(bool enabled)
-		{
-			this.enabled = enabled;
-			return this;
-		}
-
-		public IMenuItem SetTitle(string title)
-		{
-			this.title = title;
-			return this;
-		}
-
-		public IMenuItem SetIcon(int iconRes)
-		{
-			return this;
-		}
-
-		public void SetShowAsAction(ShowAsAction actionEnum)
-		{
 		}
 	}
 }

@@ -45,9 +45,6 @@ namespace StandIn.Host
 			var ct = v as CheckedTextView;
 			if (ct != null && ct.Checked)
 				sb.Append(" checked");
-			var cb = v as CompoundButton;
-			if (cb != null)
-				sb.Append(cb.Checked ? " [x]" : " [ ]");
 			var pb = v as ProgressBar;
 			if (pb != null)
 				sb.Append(pb.Indeterminate && !pb.horizontal ? " (spinning)" : " " + pb.Progress + "/" + pb.Max);
@@ -106,7 +103,7 @@ namespace StandIn.Host
 		internal static void Print(Activity act, Action<string> say)
 		{
 			ActivityStack.Layout(act.content, ActivityStack.WindowWidth(act), ActivityStack.WindowHeight(act));
-			say("== " + act.GetType().Name + (act.Title != null ? " \"" + act.Title + "\"" : ""));
+			say("== " + act.GetType().Name);
 			var bar = act.actionBar;
 			if (!bar.hidden && (bar.tabs.Count > 0 || bar.customView != null || bar.homeAsUp)) {
 				var sb = new StringBuilder("action bar:");

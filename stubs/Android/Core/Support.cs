@@ -17,17 +17,13 @@ namespace Android.Support.V4.App
 		internal FragmentActivity activity;
 		internal View view;
 		internal int index = -1;
-		internal bool created, resumed, menuVisible = true;
+		internal bool created, menuVisible = true;
 
 		public Fragment()
 		{
 		}
 
 		public FragmentActivity Activity {
-			get { return activity; }
-		}
-
-		public Context Context {
 			get { return activity; }
 		}
 
@@ -43,31 +39,8 @@ namespace Android.Support.V4.App
 
 		public bool HasOptionsMenu { get; set; }
 
-		public bool UserVisibleHint { get; set; } = true;
-
-		public bool IsAdded {
-			get { return activity != null; }
-		}
-
-		public bool IsVisible {
-			get { return activity != null && view != null; }
-		}
-
-		public bool IsResumed {
-			get { return resumed; }
-		}
-
 		public FragmentManager FragmentManager {
 			get { return activity == null ? null : activity.SupportFragmentManager; }
-		}
-
-		public Android.Content.Res.Resources Resources {
-			get { return activity.Resources; }
-		}
-
-		public void SetHasOptionsMenu(bool hasMenu)
-		{
-			HasOptionsMenu = hasMenu;
 		}
 
 		public void SetMenuVisibility(bool menuVisible)
@@ -75,15 +48,6 @@ namespace Android.Support.V4.App
 			this.menuVisible = menuVisible;
 			if (activity != null)
 				activity.InvalidateOptionsMenu();
-		}
-
-		public string GetString(int resId)
-		{
-			return activity.GetString(resId);
-		}
-
-		public virtual void OnAttach(Android.App.Activity activity)
-		{
 		}
 
 		public virtual void OnCreate(Bundle savedInstanceState)
@@ -95,39 +59,7 @@ namespace Android.Support.V4.App
 			return null;
 		}
 
-		public virtual void OnViewCreated(View view, Bundle savedInstanceState)
-		{
-		}
-
-		public virtual void OnActivityCreated(Bundle savedInstanceState)
-		{
-		}
-
-		public virtual void OnStart()
-		{
-		}
-
 		public virtual void OnResume()
-		{
-		}
-
-		public virtual void OnPause()
-		{
-		}
-
-		public virtual void OnStop()
-		{
-		}
-
-		public virtual void OnDestroyView()
-		{
-		}
-
-		public virtual void OnDestroy()
-		{
-		}
-
-		public virtual void OnDetach()
 		{
 		}
 
@@ -158,11 +90,6 @@ namespace Android.Support.V4.App
 			view.contextMenuOwner = this;
 		}
 
-		public void UnregisterForContextMenu(View view)
-		{
-			view.contextMenuOwner = null;
-		}
-
 		public void StartActivity(Intent intent)
 		{
 			activity.StartActivity(intent);
@@ -174,21 +101,15 @@ namespace Android.Support.V4.App
 			ActivityStack.Start(activity, intent, ((index + 1) << 16) | (requestCode & 0xffff));
 		}
 
-		// Attach, create, view, activity created, start, resume: as far as the fragment overrides them.
+		// Create, view, resume: the steps the app's fragments override.
 		internal void HostCreate(FragmentActivity owner, ViewGroup container)
 		{
 			if (created)
 				return;
 			created = true;
 			activity = owner;
-			OnAttach(owner);
 			OnCreate(null);
 			view = OnCreateView(owner.LayoutInflater, container, null);
-			if (view != null)
-				OnViewCreated(view, null);
-			OnActivityCreated(null);
-			OnStart();
-			resumed = true;
 			OnResume();
 		}
 	}
@@ -288,64 +209,6 @@ namespace Android.Support.V4.App
 			lock (added)
 				return added.ToArray();
 		}
-
-		public Fragment FindFragmentByTag(string tag)
-		{
-			lock (added)
-				return added.Find(f => f.Tag == tag);
-		}
-
-		public FragmentTransaction BeginTransaction()
-		{
-			return new FragmentTransaction(this, activity);
-		}
-	}
-
-	public class FragmentTransaction : Java.Lang.Object
-	{
-		readonly FragmentManager manager;
-		readonly FragmentActivity activity;
-		readonly List<Action> ops = new List<Action>();
-
-		internal FragmentTransaction(FragmentManager manager, FragmentActivity activity)
-		{
-			this.manager = manager;
-			this.activity = activity;
-		}
-
-		public FragmentTransaction Add(int containerViewId, Fragment fragment)
-		{
-			return Add(containerViewId, fragment, null);
-		}
-
-		public FragmentTransaction Add(int containerViewId, Fragment fragment, string tag)
-		{
-			ops.Add(() => {
-				fragment.Tag = tag;
-				var container = activity.FindViewById<ViewGroup>(containerViewId);
-				manager.Add(fragment, container);
-				if (container != null && fragment.View != null)
-					container.AddView(fragment.View);
-			});
-			return this;
-		}
-
-		public FragmentTransaction Replace(int containerViewId, Fragment fragment)
-		{
-			ops.Add(() => {
-				var container = activity.FindViewById<ViewGroup>(containerViewId);
-				if (container != null)
-					container.RemoveAllViews();
-			});
-			return Add(containerViewId, fragment);
-		}
-
-		public int Commit()
-		{
-			foreach (var op in ops)
-				op();
-			return 0;
-		}
 	}
 }
 
@@ -366,16 +229,10 @@ namespace Android.Support.V4.View
 			if (c != null)
 				c();
 		}
-
-		public virtual Java.Lang.ICharSequence GetPageTitleFormatted(int position)
-		{
-			return null;
-		}
 	}
 
 	public class ViewPager : ViewGroup
 	{
-		public const int ScrollStateIdle = 0;
 
 		public interface IOnPageChangeListener : Java.Lang.IJavaObject
 		{
@@ -432,12 +289,6 @@ namespace Android.Support.V4.View
 			listeners.Add(listener);
 		}
 
-		public void SetOnPageChangeListener(IOnPageChangeListener listener)
-		{
-			listeners.Clear();
-			listeners.Add(listener);
-		}
-
 		// When shown, the pages within OffscreenPageLimit of the current one get their fragments made.
 		public override void HostShown()
 		{
@@ -456,7 +307,6 @@ namespace Android.Support.V4.View
 				bool primary = i == current;
 				if (f.menuVisible != primary)
 					f.SetMenuVisibility(primary);
-				f.UserVisibleHint = primary;
 			}
 		}
 
@@ -530,10 +380,6 @@ namespace Android.Support.V4.Widget
 
 		public event EventHandler Refresh;
 
-		public void SetColorSchemeResources(params int[] colorResIds)
-		{
-		}
-
 		internal void HostPull()
 		{
 			Refreshing = true;
@@ -560,19 +406,13 @@ namespace Android.Support.V7.App
 
 		internal override bool PerformNavigateUp()
 		{
-			return OnSupportNavigateUp() || OnNavigateUp();
+			return OnSupportNavigateUp();
 		}
-	}
-
-	public class AppCompatActivity : ActionBarActivity
-	{
 	}
 
 	// The support action bar: the same bar the activity shows.
 	public class ActionBar : Java.Lang.Object
 	{
-		public const int NavigationModeStandard = 0;
-		public const int NavigationModeList = 1;
 		public const int NavigationModeTabs = 2;
 
 		readonly Android.App.ActionBar bar;
@@ -592,27 +432,12 @@ namespace Android.Support.V7.App
 			set { bar.DisplayOptions = value; }
 		}
 
-		public int Height {
-			get { return bar.Height; }
-		}
-
-		public bool IsShowing {
-			get { return bar.IsShowing; }
-		}
-
 		public void Hide() { bar.Hide(); }
 		public void Show() { bar.Show(); }
 		public void SetBackgroundDrawable(Android.Graphics.Drawables.Drawable d) { bar.SetBackgroundDrawable(d); }
 		public void SetDisplayShowTitleEnabled(bool showTitle) { bar.SetDisplayShowTitleEnabled(showTitle); }
-		public void SetDisplayHomeAsUpEnabled(bool showHomeAsUp) { bar.SetDisplayHomeAsUpEnabled(showHomeAsUp); }
 		public void SetDisplayUseLogoEnabled(bool useLogo) { bar.SetDisplayUseLogoEnabled(useLogo); }
 		public void SetDisplayShowCustomEnabled(bool showCustom) { bar.SetDisplayShowCustomEnabled(showCustom); }
-		public void SetDisplayShowHomeEnabled(bool showHome) { bar.SetDisplayShowHomeEnabled(showHome); }
-
-		public void SetCustomView(Android.Views.View view)
-		{
-			bar.SetCustomView(view);
-		}
 
 		public void SetCustomView(Android.Views.View view, LayoutParams layoutParams)
 		{
@@ -620,7 +445,7 @@ namespace Android.Support.V7.App
 			bar.SetCustomView(view);
 		}
 
-		public class LayoutParams : ViewGroup.MarginLayoutParams
+		public class LayoutParams : ViewGroup.LayoutParams
 		{
 			public LayoutParams(int width, int height) : base(width, height)
 			{

@@ -61,7 +61,6 @@ namespace Android.Views
 
 	public class View : Java.Lang.Object
 	{
-		public const int NoId = -1;
 
 		readonly Context context;
 		internal ViewGroup parent;
@@ -114,24 +113,9 @@ namespace Android.Views
 			get { return height; }
 		}
 
-		public int MeasuredWidth {
-			get { return width; }
-		}
-
-		public int MeasuredHeight {
-			get { return height; }
-		}
-
-		public float TranslationX { get; set; }
 		public float TranslationY { get; set; }
-		public float Alpha { get; set; } = 1f;
-		public float ScaleX { get; set; } = 1f;
-		public float ScaleY { get; set; } = 1f;
 		public bool Enabled { get; set; } = true;
-		public bool Clickable { get; set; }
-		public bool Focusable { get; set; }
 		public bool KeepScreenOn { get; set; }
-		public int ScrollY { get; internal set; }
 
 		public Drawable Background {
 			get { return background; }
@@ -174,17 +158,6 @@ namespace Android.Views
 				return false;
 			Click(this, EventArgs.Empty);
 			return true;
-		}
-
-		public bool PerformLongClick()
-		{
-			if (LongClick != null) {
-				var e = new LongClickEventArgs(true);
-				LongClick(this, e);
-				if (e.Handled)
-					return true;
-			}
-			return ShowContextMenu();
 		}
 
 		// Touch listeners first, then OnTouchEvent, as Android dispatches.
@@ -236,44 +209,10 @@ namespace Android.Views
 			background = new Drawable { Name = backgroundName };
 		}
 
-		public void SetBackgroundColor(Android.Graphics.Color color)
-		{
-			backgroundName = "#" + color.ToArgb().ToString("X8");
-			background = new ColorDrawable(color);
-		}
-
 		public void SetBackgroundDrawable(Drawable d)
 		{
 			background = d;
 			backgroundName = d == null ? null : d.Describe();
-		}
-
-		public void SetPadding(int left, int top, int right, int bottom)
-		{
-		}
-
-		public void SetMinimumHeight(int minHeight)
-		{
-		}
-
-		public void Invalidate()
-		{
-		}
-
-		public void RequestLayout()
-		{
-		}
-
-		public bool Post(Action action)
-		{
-			Android.OS.Looper.MainLooper.Enqueue(action, 0, null);
-			return true;
-		}
-
-		public bool PostDelayed(Action action, long delayMillis)
-		{
-			Android.OS.Looper.MainLooper.Enqueue(action, delayMillis, null);
-			return true;
 		}
 
 		public ViewPropertyAnimator Animate()
@@ -342,19 +281,6 @@ namespace Android.Views
 				ActivityStack.Shown(child);
 		}
 
-		public virtual void AddView(View child, LayoutParams lp)
-		{
-			child.LayoutParameters = lp;
-			AddView(child, -1);
-		}
-
-		public virtual void RemoveView(View view)
-		{
-			lock (children)
-				children.Remove(view);
-			view.parent = null;
-		}
-
 		public virtual void RemoveAllViews()
 		{
 			lock (children) {
@@ -386,7 +312,6 @@ namespace Android.Views
 		public class LayoutParams : Java.Lang.Object
 		{
 			public const int MatchParent = -1;
-			public const int FillParent = -1;
 			public const int WrapContent = -2;
 
 			public LayoutParams(int width, int height)
@@ -397,26 +322,6 @@ namespace Android.Views
 
 			public int Width { get; set; }
 			public int Height { get; set; }
-		}
-
-		public class MarginLayoutParams : LayoutParams
-		{
-			public MarginLayoutParams(int width, int height) : base(width, height)
-			{
-			}
-
-			public int LeftMargin { get; set; }
-			public int TopMargin { get; set; }
-			public int RightMargin { get; set; }
-			public int BottomMargin { get; set; }
-
-			public void SetMargins(int left, int top, int right, int bottom)
-			{
-				LeftMargin = left;
-				TopMargin = top;
-				RightMargin = right;
-				BottomMargin = bottom;
-			}
 		}
 	}
 
@@ -431,18 +336,9 @@ namespace Android.Views
 
 		// Every animation ends at once: the final value is set when asked for.
 		public ViewPropertyAnimator TranslationY(float value) { view.TranslationY = value; return this; }
-		public ViewPropertyAnimator TranslationX(float value) { view.TranslationX = value; return this; }
-		public ViewPropertyAnimator Alpha(float value) { view.Alpha = value; return this; }
-		public ViewPropertyAnimator ScaleX(float value) { view.ScaleX = value; return this; }
-		public ViewPropertyAnimator ScaleY(float value) { view.ScaleY = value; return this; }
-		public ViewPropertyAnimator SetDuration(long duration) { return this; }
 		public ViewPropertyAnimator SetStartDelay(long startDelay) { return this; }
 
 		public void Start()
-		{
-		}
-
-		public void Cancel()
 		{
 		}
 	}
@@ -496,38 +392,20 @@ namespace Android.Views
 		}
 	}
 
-	public enum ShowAsAction
-	{
-		Never = 0,
-		IfRoom = 1,
-		Always = 2,
-		WithText = 4
-	}
-
 	public interface IMenuItem : Java.Lang.IJavaObject
 	{
 		int ItemId { get; }
-		int GroupId { get; }
 		string TitleFormatted { get; }
 		bool IsVisible { get; }
-		bool IsEnabled { get; }
 		IContextMenuContextMenuInfo MenuInfo { get; }
 		IMenuItem SetVisible(bool visible);
-		IMenuItem SetEnabled(bool enabled);
-		IMenuItem SetTitle(string title);
-		IMenuItem SetIcon(int iconRes);
-		void SetShowAsAction(ShowAsAction actionEnum);
 	}
 
 	public interface IMenu : Java.Lang.IJavaObject
 	{
-		IMenuItem Add(string title);
 		IMenuItem Add(int groupId, int itemId, int order, string title);
 		IMenuItem FindItem(int id);
-		IMenuItem GetItem(int index);
 		int Size();
-		void Clear();
-		void RemoveItem(int id);
 	}
 
 	public interface IContextMenu : IMenu
@@ -581,16 +459,6 @@ namespace Android.Views
 			return new MotionEvent(downTime, eventTime, action, new[] { x }, new[] { y }, 0);
 		}
 
-		public static MotionEvent Obtain(long downTime, long eventTime, int action, float x, float y, int metaState)
-		{
-			return new MotionEvent(downTime, eventTime, (MotionEventActions)(action & 255), new[] { x }, new[] { y }, action >> 8);
-		}
-
-		public static MotionEvent Obtain(MotionEvent other)
-		{
-			return new MotionEvent(other.DownTime, other.EventTime, other.ActionMasked, (float[])other.xs.Clone(), (float[])other.ys.Clone(), other.actionIndex);
-		}
-
 		public long DownTime { get; private set; }
 		public long EventTime { get; private set; }
 		public MotionEventActions ActionMasked { get; private set; }
@@ -604,35 +472,14 @@ namespace Android.Views
 			}
 		}
 
-		public int ActionIndex {
-			get { return actionIndex; }
-		}
-
 		public int PointerCount {
 			get { return xs.Length; }
-		}
-
-		public float RawX {
-			get { return xs[0]; }
-		}
-
-		public float RawY {
-			get { return ys[0]; }
 		}
 
 		public float GetX() { return xs[0]; }
 		public float GetY() { return ys[0]; }
 		public float GetX(int pointerIndex) { return xs[pointerIndex]; }
 		public float GetY(int pointerIndex) { return ys[pointerIndex]; }
-
-		public int GetPointerId(int pointerIndex)
-		{
-			return pointerIndex;
-		}
-
-		public void Recycle()
-		{
-		}
 	}
 
 	public class GestureDetector : Java.Lang.Object
@@ -670,10 +517,6 @@ namespace Android.Views
 			doubleTap = listener as IOnDoubleTapListener;
 		}
 
-		public GestureDetector(Context context, IOnGestureListener listener) : this(listener)
-		{
-		}
-
 		public bool IsLongpressEnabled { get; set; } = true;
 
 		public void SetOnDoubleTapListener(IOnDoubleTapListener onDoubleTapListener)
@@ -694,7 +537,7 @@ namespace Android.Views
 					handled |= doubleTap.OnDoubleTap(down);
 					handled |= doubleTap.OnDoubleTapEvent(e);
 				}
-				down = MotionEvent.Obtain(e);
+				down = e;
 				lastX = e.GetX();
 				lastY = e.GetY();
 				scrolling = false;
@@ -726,7 +569,7 @@ namespace Android.Views
 					if (doubleTap != null) {
 						int serial = tapSerial;
 						var tap = down;
-						previousUp = MotionEvent.Obtain(e);
+						previousUp = e;
 						Android.OS.Looper.MainLooper.Enqueue(() => {
 							if (serial == tapSerial)
 								doubleTap.OnSingleTapConfirmed(tap);
@@ -767,15 +610,6 @@ namespace Android.Views
 
 		public bool IsInProgress { get; private set; }
 		public float FocusX { get; private set; }
-		public float FocusY { get; private set; }
-
-		public float CurrentSpan {
-			get { return span; }
-		}
-
-		public float PreviousSpan {
-			get { return previousSpan; }
-		}
 
 		public float ScaleFactor {
 			get { return previousSpan > 0 ? span / previousSpan : 1f; }
@@ -790,10 +624,10 @@ namespace Android.Views
 				sy += e.GetY(i);
 			}
 			FocusX = sx / n;
-			FocusY = sy / n;
+			float focusY = sy / n;
 			float dev = 0;
 			for (int i = 0; i < n; i++)
-				dev += (float)Math.Sqrt((e.GetX(i) - FocusX) * (e.GetX(i) - FocusX) + (e.GetY(i) - FocusY) * (e.GetY(i) - FocusY));
+				dev += (float)Math.Sqrt((e.GetX(i) - FocusX) * (e.GetX(i) - FocusX) + (e.GetY(i) - focusY) * (e.GetY(i) - focusY));
 			span = dev / n * 2;
 		}
 

@@ -39,58 +39,10 @@ namespace Android.Widget
 
 		public Typeface Typeface { get; set; }
 
-		public float TextSize { get; set; } = 14;
-
-		public int Gravity { get; set; }
-
-		public string Hint { get; set; }
-
-		public void SetText(string text, BufferType type)
-		{
-			Text = text;
-		}
-
-		public void SetTypeface(Typeface tf, TypefaceStyle style)
-		{
-			Typeface = tf;
-		}
-
-		public void SetTextColor(Color color)
-		{
-		}
-
-		public void SetTextSize(ComplexUnitType unit, float size)
-		{
-			TextSize = size;
-		}
-
-		public void SetSingleLine(bool singleLine)
-		{
-		}
-
-		public void SetLines(int lines)
-		{
-		}
-
-		public void SetMaxLines(int maxlines)
-		{
-		}
-
-		public event EventHandler<Android.Text.TextChangedEventArgs> TextChanged;
-
 		internal void HostType(string value)
 		{
 			Text = value;
-			if (TextChanged != null)
-				TextChanged(this, new Android.Text.TextChangedEventArgs(new Java.Lang.String(value), 0, 0, value.Length));
 		}
-	}
-
-	public enum BufferType
-	{
-		Normal = 0,
-		Spannable = 1,
-		Editable = 2
 	}
 
 	public class Button : TextView
@@ -115,49 +67,6 @@ namespace Android.Widget
 		}
 	}
 
-	public class CompoundButton : Button
-	{
-		public CompoundButton(Context context) : base(context)
-		{
-		}
-
-		public CompoundButton(Context context, IAttributeSet attrs) : base(context, attrs)
-		{
-		}
-
-		public bool Checked { get; set; }
-
-		public event EventHandler<CheckedChangeEventArgs> CheckedChange;
-
-		public class CheckedChangeEventArgs : EventArgs
-		{
-			public CheckedChangeEventArgs(bool isChecked)
-			{
-				IsChecked = isChecked;
-			}
-
-			public bool IsChecked { get; private set; }
-		}
-
-		internal void HostToggle()
-		{
-			Checked = !Checked;
-			if (CheckedChange != null)
-				CheckedChange(this, new CheckedChangeEventArgs(Checked));
-		}
-	}
-
-	public class CheckBox : CompoundButton
-	{
-		public CheckBox(Context context) : base(context)
-		{
-		}
-
-		public CheckBox(Context context, IAttributeSet attrs) : base(context, attrs)
-		{
-		}
-	}
-
 	public class ImageView : View
 	{
 		public ImageView(Context context) : base(context)
@@ -169,32 +78,6 @@ namespace Android.Widget
 		}
 
 		internal string imageName;
-
-		public void SetImageResource(int resId)
-		{
-			imageName = AppResources.Name("Drawable", resId);
-		}
-
-		public void SetImageBitmap(Bitmap bm)
-		{
-			imageName = "bitmap";
-		}
-
-		public void SetImageDrawable(Android.Graphics.Drawables.Drawable drawable)
-		{
-			imageName = drawable == null ? null : drawable.Describe();
-		}
-	}
-
-	public class ImageButton : ImageView
-	{
-		public ImageButton(Context context) : base(context)
-		{
-		}
-
-		public ImageButton(Context context, IAttributeSet attrs) : base(context, attrs)
-		{
-		}
 	}
 
 	public class ProgressBar : View
@@ -229,11 +112,6 @@ namespace Android.Widget
 		public bool Indeterminate { get; set; }
 
 		public Android.Graphics.Drawables.Drawable ProgressDrawable { get; set; }
-
-		public void IncrementProgressBy(int diff)
-		{
-			Progress = progress + diff;
-		}
 	}
 
 	public class FrameLayout : ViewGroup
@@ -243,17 +121,6 @@ namespace Android.Widget
 		}
 
 		public FrameLayout(Context context, IAttributeSet attrs) : base(context, attrs)
-		{
-		}
-	}
-
-	public class ScrollView : FrameLayout
-	{
-		public ScrollView(Context context) : base(context)
-		{
-		}
-
-		public ScrollView(Context context, IAttributeSet attrs) : base(context, attrs)
 		{
 		}
 	}
@@ -270,7 +137,7 @@ namespace Android.Widget
 
 		public Orientation Orientation { get; set; }
 
-		public new class LayoutParams : ViewGroup.MarginLayoutParams
+		public new class LayoutParams : ViewGroup.LayoutParams
 		{
 			public LayoutParams(int width, int height) : base(width, height)
 			{
@@ -282,8 +149,6 @@ namespace Android.Widget
 			}
 
 			public float Weight { get; set; }
-
-			public int Gravity { get; set; }
 		}
 	}
 
@@ -296,36 +161,6 @@ namespace Android.Widget
 		public RelativeLayout(Context context, IAttributeSet attrs) : base(context, attrs)
 		{
 		}
-
-		public new class LayoutParams : ViewGroup.MarginLayoutParams
-		{
-			public LayoutParams(int width, int height) : base(width, height)
-			{
-			}
-
-			public void AddRule(LayoutRules verb)
-			{
-			}
-
-			public void AddRule(LayoutRules verb, int anchor)
-			{
-			}
-		}
-	}
-
-	public enum LayoutRules
-	{
-		LeftOf = 0,
-		RightOf = 1,
-		Above = 2,
-		Below = 3,
-		AlignParentLeft = 9,
-		AlignParentTop = 10,
-		AlignParentRight = 11,
-		AlignParentBottom = 12,
-		CenterInParent = 13,
-		CenterHorizontal = 14,
-		CenterVertical = 15
 	}
 
 	public interface IAdapter : Java.Lang.IJavaObject
@@ -366,29 +201,11 @@ namespace Android.Widget
 			return true;
 		}
 
-		public virtual bool IsEnabled(int position)
-		{
-			return true;
-		}
-
-		public virtual bool HasStableIds {
-			get { return false; }
-		}
-
-		public virtual bool IsEmpty {
-			get { return Count == 0; }
-		}
-
 		public virtual void NotifyDataSetChanged()
 		{
 			var c = Changed;
 			if (c != null)
 				c();
-		}
-
-		public virtual void NotifyDataSetInvalidated()
-		{
-			NotifyDataSetChanged();
 		}
 	}
 
@@ -415,21 +232,6 @@ namespace Android.Widget
 			items = new List<T>();
 		}
 
-		public ArrayAdapter(Context context, int textViewResourceId, IList<T> objects)
-		{
-			this.context = context;
-			resource = textViewResourceId;
-			items = new List<T>(objects);
-		}
-
-		public ArrayAdapter(Context context, int textViewResourceId, T[] objects) : this(context, textViewResourceId, (IList<T>)objects)
-		{
-		}
-
-		public Context Context {
-			get { return context; }
-		}
-
 		public override int Count {
 			get { lock (items) return items.Count; }
 		}
@@ -447,20 +249,6 @@ namespace Android.Widget
 		{
 			lock (items)
 				items.Add(item);
-			NotifyDataSetChanged();
-		}
-
-		public void Clear()
-		{
-			lock (items)
-				items.Clear();
-			NotifyDataSetChanged();
-		}
-
-		public void Remove(T item)
-		{
-			lock (items)
-				items.Remove(item);
 			NotifyDataSetChanged();
 		}
 
@@ -588,16 +376,6 @@ namespace Android.Widget
 			}
 		}
 
-		public int DividerHeight { get; set; }
-
-		public int Count {
-			get { return adapter == null ? 0 : adapter.Count; }
-		}
-
-		public void SetSelection(int position)
-		{
-		}
-
 		// Rows from the adapter's GetView (old rows offered back as convert views of the same type), as a shown list makes them.
 		internal void Rebuild()
 		{
@@ -682,11 +460,6 @@ namespace Android.Widget
 		public static Toast MakeText(Context context, string text, ToastLength duration)
 		{
 			return new Toast(text);
-		}
-
-		public static Toast MakeText(Context context, int resId, ToastLength duration)
-		{
-			return new Toast(context.GetString(resId));
 		}
 
 		public void Show()
