@@ -527,7 +527,7 @@ namespace WelteLin
 						checkCount = 3;
 					}
 				} else {
-					if (packet[i] == 0xFE) {
+					if (packet[i] == 0xFE && pos > 2) { // the length bytes are not escaped
 						if (!packetEnding) {
 							packetEnding = true;
 						} else {

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Threading;
 using Android.App;
 using Android.OS;
@@ -27,7 +28,8 @@ namespace WelteLin
 		List<DBProgram> programs = new List<DBProgram>();
 
 		/// <summary>
-		/// From the web service's answer for this car; false until it has been fetched.
+		/// From the web service's answer for this car, kept in a file beside the database so it
+		/// outlives the app like the programs do; false until it has been fetched.
 		/// </summary>
 		bool SecurityInstalled = false;
 
@@ -71,15 +73,20 @@ namespace WelteLin
 			return fragView;
 		}
 
+		static string SecurityPath(string vin)
+		{
+			return Path.Combine(StorageHelper.GetApplicationPath(), "emcs." + vin + ".security");
+		}
+
 		/// <summary>
 		/// Runs on a background thread (APRMIWrapper.StartEMCS). The programs are fetched only when
-		/// the database has none for this VIN.
+		/// the database has none for this VIN, or the car's kept security flag is missing.
 		/// </summary>
 		public void SetUpEMCS(APRMIWrapper wrapper)
 		{
 			mi = wrapper;
 			programs = db.GetPrograms(ma.VIN);
-			if (programs.Count == 0)
+			if (programs.Count == 0 || !File.Exists(SecurityPath(ma.VIN)))
 			{
 				new Thread(new ThreadStart(() =>
 				{
@@ -88,6 +95,7 @@ namespace WelteLin
 			}
 			else
 			{
+				SecurityInstalled = File.ReadAllText(SecurityPath(ma.VIN)) == bool.TrueString;
 				UpdateUI();
 			}
 		}
@@ -134,6 +142,7 @@ namespace WelteLin
 				db.InsertProgram(new DBProgram() { VIN = vin, Name = prg.ProgramName, Position = prg.ProgramPosition, ProgramType = Convert.ToInt32(prg.ProgramType) });
 			}
 			SecurityInstalled = car.SecurityInstalled;
+			File.WriteAllText(SecurityPath(vin), SecurityInstalled.ToString());
 			programs = db.GetPrograms(vin);
 
 			if (mi != null && mi.EMCS != null)

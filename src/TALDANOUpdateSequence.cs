@@ -340,6 +340,8 @@ namespace WelteLin
 						if(needupdate.AppAvailable)
 				ACKBlocker(10000, true);
 
+						if (Cancelled) return;
+
 						Log.Error("UPDATE", "OK");
 						Output.Result = APRMISequenceResult.SequenceResult.RESULT_OK;
 						EndSequence();
@@ -397,7 +399,7 @@ namespace WelteLin
 			uint NumPacket = imageSize / 200;
 
 			int cpt = 0;
-			int lastPacket = 0;
+			int lastPacket = -1;
 
 			sendPacket = new byte[204];
 
@@ -535,6 +537,7 @@ namespace WelteLin
 			sendPacket [0] = 0xE5;
 			sendPacket [1] = 0x02;
 
+			ackReceived = false;
 			Interface.SendData (sendPacket);
 
 			if (ErrorMessage.Length > 0) {

@@ -16,14 +16,16 @@ namespace TaldanoTests
 	{
 		public static readonly string BinDir = AppDomain.CurrentDomain.BaseDirectory;
 		readonly StringBuilder output = new StringBuilder();
-		public readonly string DataDir = NewDir();
+		public readonly string DataDir;
 		public readonly string WebData;
 		public AndroidHost Host;
 		public WebServer Web;
 
-		/// <summary>dongle: a description under stubs/Dongle ("dongle.xml", "descriptions/unbound.xml"), or null.</summary>
-		public TestApp(string dongle = null, bool web = true, bool start = true)
+		/// <summary>dongle: a description under stubs/Dongle ("dongle.xml", "descriptions/unbound.xml"), or null;
+		/// data: the phone's data folder of an earlier run (a restart), or null for a new one.</summary>
+		public TestApp(string dongle = null, bool web = true, bool start = true, string data = null)
 		{
+			DataDir = data ?? NewDir();
 			WebData = NewDir();
 			CopyDir(Path.Combine(BinDir, "data"), WebData);
 			if (web)
@@ -40,6 +42,13 @@ namespace TaldanoTests
 		{
 			Web = new WebServer(WebData);
 			WebRequest.DefaultWebProxy = new WebProxy("http://127.0.0.1:" + Web.Start(0));
+		}
+
+		/// <summary>The web data's firmware offers no update, so a connect runs on without the "Hardware update" dialog.</summary>
+		public void NoFirmwareUpdate()
+		{
+			var f = Path.Combine(WebData, "firmware.xml");
+			File.WriteAllText(f, System.Text.RegularExpressions.Regex.Replace(File.ReadAllText(f), "(bootloader|app) version=\"[^\"]*\"", "$1 version=\"0\""));
 		}
 
 		public void StopWeb()
@@ -74,6 +83,22 @@ namespace TaldanoTests
 			return Host.WaitFor(() => Output.Contains(text), seconds);
 		}
 
+		/// <summary>Prints the screen until it holds text; returns the last screen.</summary>
+		public string WaitForScreen(string text, double seconds)
+		{
+			var end = DateTime.UtcNow.AddSeconds(seconds);
+			string screen;
+			while (!(screen = Run("screen")).Contains(text) && DateTime.UtcNow < end)
+				System.Threading.Thread.Sleep(200);
+			return screen;
+		}
+
+		/// <summary>The arg given to Isolated, in the test's own domain (a [Theory]'s case).</summary>
+		public static string Arg
+		{
+			get { return (string)AppDomain.CurrentDomain.GetData("arg"); }
+		}
+
 		public void Dispose()
 		{
 			if (Host != null)
@@ -86,11 +111,12 @@ namespace TaldanoTests
 		/// Runs a test body in an application domain of its own: the host, the app and their
 		/// threads and statics go with it.
 		/// </summary>
-		public static void Isolated(CrossAppDomainDelegate body)
+		public static void Isolated(CrossAppDomainDelegate body, string arg = null)
 		{
 			var domain = AppDomain.CreateDomain("app", null, new AppDomainSetup { ApplicationBase = BinDir });
 			try
 			{
+				domain.SetData("arg", arg);
 				domain.DoCallBack(new Runner { Body = body }.Run);
 			}
 			finally

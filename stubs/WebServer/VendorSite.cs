@@ -67,9 +67,22 @@ namespace StandIn.Web
             return root.Elements("item").OrderByDescending(Date).ToArray();
         }
 
+        /// <summary>A date in no known form counts as the earliest: it sorts last.</summary>
         static DateTime Date(XElement item)
         {
-            return DateTimeOffset.Parse((string)item.Attribute("date"), CultureInfo.InvariantCulture).UtcDateTime;
+            DateTimeOffset d;
+            if (!DateTimeOffset.TryParse((string)item.Attribute("date"), CultureInfo.InvariantCulture, DateTimeStyles.None, out d))
+                return DateTime.MinValue;
+            return d.UtcDateTime;
+        }
+
+        /// <summary>The item's pubDate: its date in RFC-822, or, in no known form, its text as it is (a bad date).</summary>
+        static string PubDate(XElement item)
+        {
+            DateTimeOffset d;
+            if (!DateTimeOffset.TryParse((string)item.Attribute("date"), CultureInfo.InvariantCulture, DateTimeStyles.None, out d))
+                return (string)item.Attribute("date");
+            return Rfc822(d.UtcDateTime);
         }
 
         /// <summary>RFC-822 date, e.g. "Tue, 14 May 2024 09:00:00 +0000".</summary>
@@ -94,7 +107,7 @@ namespace StandIn.Web
                     Title = (string)i.Element("title"),
                     Guid = (string)i.Attribute("id"),
                     Link = ArticleUrl((string)i.Attribute("id")),
-                    PubDate = Date(i),
+                    PubDate = PubDate(i),
                     Description = (string)i.Element("summary"),
                     Content = (string)i.Element("content"),
                 }).ToArray());
@@ -123,7 +136,7 @@ namespace StandIn.Web
         class FeedItem
         {
             public string Title, Link, Guid, Description, Content;
-            public DateTime? PubDate;
+            public string PubDate;
         }
 
         static Response Rss(string title, string link, string description, DateTime? lastBuild, FeedItem[] items)
@@ -151,8 +164,8 @@ namespace StandIn.Web
                     x.WriteAttributeString("isPermaLink", "false");
                     x.WriteString(i.Guid ?? "");
                     x.WriteEndElement();
-                    if (i.PubDate.HasValue)
-                        x.WriteElementString("pubDate", Rfc822(i.PubDate.Value));
+                    if (i.PubDate != null)
+                        x.WriteElementString("pubDate", i.PubDate);
                     if (i.Description != null)
                         x.WriteElementString("description", i.Description.Trim());
                     x.WriteStartElement("encoded", ContentNs);

@@ -58,6 +58,9 @@ namespace StandIn.Host
 				sb.Append(" bg=").Append(v.backgroundName);
 			if (!v.Enabled)
 				sb.Append(" disabled");
+			// A chart's size shows how the layout weights share the screen (a dragged splitter).
+			if (v is OpenTK.Platform.Android.AndroidGameView)
+				sb.Append(' ').Append(v.Width).Append('x').Append(v.Height);
 			string extra = null;
 			try {
 				extra = v.HostDescribe();
@@ -75,7 +78,7 @@ namespace StandIn.Host
 				yield break;
 			var tv = v as TextView;
 			if (tv != null && tv.Text.Length > 0)
-				yield return tv.Text.Replace("\r", "").Replace("\n", " ");
+				yield return tv.Text.Replace("\r", "").Replace("\n", " ") + (v is CheckedTextView && ((CheckedTextView)v).Checked ? " (checked)" : "");
 			foreach (var c in v.HostChildren)
 				foreach (var t in Texts(c))
 					yield return t;
