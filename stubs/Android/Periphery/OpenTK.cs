@@ -1,5 +1,5 @@
 // Stand-in for OpenTK-1.0 on Xamarin.Android: AndroidGameView (a view with a steady render loop) and GL ES 1.1
-// as a recorder, not a renderer: each view keeps the line strips of its last finished frame for the host's screen.
+// as a recorder, not a renderer: each view keeps the line strips and line draws of its last finished frame for the host's screen.
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -48,7 +48,7 @@ namespace OpenTK.Platform.Android
 		/// <summary>The view whose frame the GL calls of this thread draw into.</summary>
 		[ThreadStatic] internal static AndroidGameView Current;
 
-		internal List<float[]> frame = new List<float[]>();   // per strip: points, min x, max x, min y, max y
+		internal List<float[]> frame = new List<float[]>();   // per draw: points, min x, max x, min y, max y, mode
 		List<float[]> shown;
 		bool loaded, paused;
 		int loopRun;
@@ -171,16 +171,24 @@ namespace OpenTK.Platform.Android
 			paused = false;
 		}
 
-		/// <summary>e.g. "frame: 2 line strips [strip 1: 120 points, x 0.0..1.0, y 12.3..45.6] ..."</summary>
+		/// <summary>e.g. "frame: 2 line strips [strip 1: 120 points, x 0.0..1.0, y 12.3..45.6] ..., 3 line draws [lines 1: 4 points, ...] ..."
+		/// (line draws are the axes, ticks and the picker: a picker is a draw whose x range is one value)</summary>
 		public override string HostDescribe()
 		{
 			List<float[]> f = shown;
 			if (f == null)
 				return "frame: none";
+			var strips = f.Where(s => s[5] == (float)OpenTK.Graphics.ES11.All.LineStrip).ToList();
+			var lines = f.Where(s => s[5] == (float)OpenTK.Graphics.ES11.All.Lines).ToList();
+			return "frame: " + strips.Count + " line strips" + Describe(strips, "strip") + ", " + lines.Count + " line draws" + Describe(lines, "lines");
+		}
+
+		static string Describe(List<float[]> draws, string name)
+		{
 			var c = CultureInfo.InvariantCulture;
-			return "frame: " + f.Count + " line strips" + string.Concat(f.Select((s, i) => s[0] == 0
-				? string.Format(c, " [strip {0}: 0 points]", i + 1)
-				: string.Format(c, " [strip {0}: {1} points, x {2:0.0##}..{3:0.0##}, y {4:0.0##}..{5:0.0##}]", i + 1, s[0], s[1], s[2], s[3], s[4])));
+			return string.Concat(draws.Select((s, i) => s[0] == 0
+				? string.Format(c, " [{0} {1}: 0 points]", name, i + 1)
+				: string.Format(c, " [{0} {1}: {2} points, x {3:0.0##}..{4:0.0##}, y {5:0.0##}..{6:0.0##}]", name, i + 1, s[0], s[1], s[2], s[3], s[4])));
 		}
 	}
 }
@@ -268,10 +276,10 @@ namespace OpenTK.Graphics.ES11
 		public static void DrawArrays(All mode, int first, int count)
 		{
 			var view = OpenTK.Platform.Android.AndroidGameView.Current;
-			if (mode != All.LineStrip || view == null || vertices == null)
+			if ((mode != All.LineStrip && mode != All.Lines) || view == null || vertices == null)
 				return;
-			// A strip: its point count and x / y ranges (stops at the array's end, where real GL would read past it).
-			var s = new float[] { 0, float.MaxValue, float.MinValue, float.MaxValue, float.MinValue };
+			// A draw: its point count, x / y ranges (stops at the array's end, where real GL would read past it) and mode.
+			var s = new float[] { 0, float.MaxValue, float.MinValue, float.MaxValue, float.MinValue, (float)mode };
 			for (int i = first; i < first + count && (i + 1) * vertexSize <= vertices.Length; i++)
 			{
 				float x = vertices[i * vertexSize], y = vertices[i * vertexSize + 1];
