@@ -6,7 +6,7 @@ using Android.Content;
 namespace ValdeNo_Common
 {
 	/// <summary>
-	/// The app's log: every error goes to the Android log and, once Init has run, to the log file
+	/// The app's log: every error goes to the Android log and, once Init has opened it, to the log file
 	/// in the app folder, which Send hands to a mail app.
 	/// </summary>
 	public class Log
@@ -17,6 +17,7 @@ namespace ValdeNo_Common
 		public static void Init()
 		{
 			logFile = Path.Combine(WelteLin.StorageHelper.GetApplicationPath(), "log.txt");
+			File.AppendAllText(logFile, "");
 		}
 
 		public static void Error(string tag, string msg)

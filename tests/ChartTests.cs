@@ -67,6 +67,8 @@ namespace TaldanoTests
 					float span = c1.XRight - c1.XLeft;
 					app.Run("pinch oglGraph1 2");
 					Assert.True(app.Host.WaitFor(() => Math.Abs(c2.XRight - c2.XLeft - span / 2) < span / 10, 2));
+					app.Run("wait 0.5");
+					Assert.False(c1.isPickerShown || c2.isPickerShown, "a pinch is no tap");
 					app.Run("touch oglGraph1 300 100");
 					Assert.True(app.Host.WaitFor(() => c1.isPickerShown && c2.isPickerShown, 2));
 				}

@@ -78,7 +78,7 @@ namespace TaldanoTests
 					Assert.False(Rows(app, Resource.Id.overscroll_list, 3, 0.5));
 
 					File.WriteAllText(news, good);
-					app.Run("pull swipeRefresh");
+					app.Run("pull overscroll_list");
 					Assert.True(Rows(app, Resource.Id.overscroll_list, 3, 10));
 					Assert.True(app.Host.WaitFor(() => !refresh.Refreshing, 5));
 				}
@@ -106,7 +106,7 @@ namespace TaldanoTests
 			});
 		}
 
-		/// <summary>With the server away, the Fault Codes tab's failed fetch is logged; Send log hands that file on.</summary>
+		/// <summary>Send log hands on the log file, there from the start; with the server away, the Fault Codes tab's failed fetch is in it.</summary>
 		[Fact]
 		public void SendLogHandsOnTheLogFileWithTheAppsLines()
 		{
@@ -114,12 +114,14 @@ namespace TaldanoTests
 			{
 				using (var app = new TestApp(dongle: null, web: false))
 				{
-					app.Run("tab 3");
-					Assert.True(app.WaitForOutput("dialog: Connection error", 10));
-					var sent = app.Run("press OK", "tab 0", "menu actionLog");
+					var sent = app.Run("menu actionLog");
 					var m = Regex.Match(sent, "intent sent: ACTION_SEND type=message/rfc822 .*stream=file://(\\S+)");
 					Assert.True(m.Success, sent);
 					Assert.StartsWith(app.DataDir, m.Groups[1].Value);
+					Assert.True(File.Exists(m.Groups[1].Value));
+
+					app.Run("tab 3");
+					Assert.True(app.WaitForOutput("dialog: Connection error", 10));
 					Assert.Contains(" DTCTabFragment: ", File.ReadAllText(m.Groups[1].Value));
 				}
 			});

@@ -43,6 +43,23 @@ namespace TaldanoTests
 			});
 		}
 
+		/// <summary>A dongle stuck in its bootloader reports app version 0, is offered the app and flashed.</summary>
+		[Fact]
+		public void ADongleInItsBootloaderIsRescuedByFlashingTheApp()
+		{
+			TestApp.Isolated(() =>
+			{
+				using (var app = new TestApp(dongle: "descriptions/bootloader.xml", web: true))
+				{
+					Assert.True(app.WaitForOutput("dialog: Hardware update", 20));
+					app.Run("press Yes");
+					Assert.True(app.Host.WaitFor(() => app.Main.mi.Status == APRMIWrapper.ConnectionStatus.Validated, 30));
+					Assert.Equal(0x0102, BluetoothAdapter.World.Dongle.AppVersion);
+					Assert.Equal(StandIn.Dongle.DongleMode.App, BluetoothAdapter.World.Dongle.Mode);
+				}
+			});
+		}
+
 		/// <summary>A required update offers only OK; an image shorter than one packet goes as packet 0.</summary>
 		[Fact]
 		public void ARequiredUpdateOfAShortImageIsFlashed()

@@ -149,8 +149,8 @@ namespace StandIn.Dongle
 			if (rq.Length < 2) return replies;
 			lock (this)
 			{
-				// The bootloader only knows the update requests.
-				if (Mode == DongleMode.Bootloader && rq[0] != 0xE5) return replies;
+				// The bootloader answers the info, binding and update requests; logging and EMCS need the app.
+				if (Mode == DongleMode.Bootloader && (rq[0] == 0xA8 || rq[0] == 0xE9)) return replies;
 				switch (rq[0])
 				{
 					case 0xE4: AnswerInfo(rq, replies); break;

@@ -331,7 +331,8 @@ namespace StandIn.Host
 		void Pull(Activity act, string idName)
 		{
 			var v = Find(act, idName);
-			var srl = v as Android.Support.V4.Widget.SwipeRefreshLayout;
+			// A list inside a SwipeRefreshLayout: on a phone the layout takes the pull at the list's top.
+			var srl = (v as Android.Support.V4.Widget.SwipeRefreshLayout) ?? (v is ListView ? v.Parent as Android.Support.V4.Widget.SwipeRefreshLayout : null);
 			if (srl != null) {
 				srl.HostPull();
 				return;

@@ -278,7 +278,6 @@ namespace Android.App
 		internal Tab selected;
 		internal View customView;
 		internal bool hidden, showTitle = true, showCustom, homeAsUp;
-		internal string title;
 
 		internal ActionBar(Activity activity)
 		{

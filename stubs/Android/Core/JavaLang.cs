@@ -117,8 +117,6 @@ namespace Java.Lang
 	public class Thread : Object, IRunnable
 	{
 		System.Threading.Thread thread;
-		readonly IRunnable target;
-		readonly Action action;
 		string name;
 
 		public Thread()
@@ -136,10 +134,6 @@ namespace Java.Lang
 
 		public virtual void Run()
 		{
-			if (target != null)
-				target.Run();
-			else if (action != null)
-				action();
 		}
 
 		public virtual void Start()

@@ -123,18 +123,7 @@ namespace Android.Views
 		}
 
 		public event EventHandler Click;
-		public event EventHandler<LongClickEventArgs> LongClick;
 		public event EventHandler<TouchEventArgs> Touch;
-
-		public class LongClickEventArgs : EventArgs
-		{
-			public LongClickEventArgs(bool handled)
-			{
-				Handled = handled;
-			}
-
-			public bool Handled { get; set; }
-		}
 
 		public class TouchEventArgs : EventArgs
 		{
@@ -527,6 +516,12 @@ namespace Android.Views
 		public bool OnTouchEvent(MotionEvent e)
 		{
 			bool handled = false;
+			if (e.PointerCount > 1) {   // a second finger ends any tap
+				down = previousUp = null;
+				tapSerial++;
+				scrolling = inDoubleTap = false;
+				return false;
+			}
 			switch (e.ActionMasked) {
 			case MotionEventActions.Down:
 				tapSerial++;
@@ -544,7 +539,7 @@ namespace Android.Views
 				handled |= listener.OnDown(e);
 				break;
 			case MotionEventActions.Move:
-				if (down == null || e.PointerCount > 1)
+				if (down == null)
 					break;
 				if (inDoubleTap && doubleTap != null) {
 					handled |= doubleTap.OnDoubleTapEvent(e);

@@ -1,4 +1,4 @@
-// Stand-in for Android.Widget: text views, buttons, progress bars, layouts, lists with their adapters, and Toast.
+// Stand-in for Android.Widget: text views, buttons, progress bars, layouts, and lists with their adapters.
 using System;
 using System.Collections.Generic;
 using Android.Content;
@@ -439,32 +439,6 @@ namespace Android.Widget
 						l.Add(r);
 				return l;
 			}
-		}
-	}
-
-	public enum ToastLength
-	{
-		Short = 0,
-		Long = 1
-	}
-
-	public class Toast : Java.Lang.Object
-	{
-		readonly string text;
-
-		Toast(string text)
-		{
-			this.text = text;
-		}
-
-		public static Toast MakeText(Context context, string text, ToastLength duration)
-		{
-			return new Toast(text);
-		}
-
-		public void Show()
-		{
-			AndroidHost.Event("toast: " + text);
 		}
 	}
 }
