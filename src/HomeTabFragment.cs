@@ -138,9 +138,13 @@ namespace WelteLin
 
 				feed.ErrorIssued += (string obj) => 
 				{
-					if(ReloadFinished != null)
-						ReloadFinished();
-					SwipeRefresh.Refreshing = false;
+					Ctext.RunOnUiThread(() => 
+					{
+						if(ReloadFinished != null)
+							ReloadFinished();
+						SwipeRefresh.Refreshing = false;
+						pbNews.Visibility = ViewStates.Gone;
+					});
 				};
 
                 // GetFeedItems catches its own fetch and parse errors and reports them through
@@ -153,10 +157,13 @@ namespace WelteLin
                     }
                     else
                     {
-                        if(ReloadFinished != null)
-                            ReloadFinished();
-                        SwipeRefresh.Refreshing = false;
-                        pbNews.Visibility = ViewStates.Gone;
+                        Ctext.RunOnUiThread(() => 
+                        {
+                            if(ReloadFinished != null)
+                                ReloadFinished();
+                            SwipeRefresh.Refreshing = false;
+                            pbNews.Visibility = ViewStates.Gone;
+                        });
                     }
                 }
                 catch(Exception)

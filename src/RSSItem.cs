@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Xml;
 
@@ -32,8 +33,8 @@ namespace WelteLin
                 XmlDocument document = new XmlDocument();
                 // With no resolver, DTDs and external entities named in the feed are not fetched.
                 document.XmlResolver = null;
-                document.Load(stream);
-                stream.Close();
+                using (stream)
+                    document.Load(stream);
 
                 XmlNamespaceManager Manager = new XmlNamespaceManager(document.NameTable);
                 // Binds the prefixes to whatever URIs the feed itself declares, so
@@ -60,11 +61,11 @@ namespace WelteLin
                     }
 
                     // A missing element leaves the default: null for strings, DateTime.MinValue
-                    // for the date. Convert.ToDateTime uses the current culture, and one
-                    // unparseable date aborts the whole feed through ErrorIssued.
+                    // for the date. RSS dates are English, so they are read in the invariant
+                    // culture; one unparseable date aborts the whole feed through ErrorIssued.
                     if (items[i].SelectSingleNode("pubDate") != null)
                     {
-                        feed.PubDate = Convert.ToDateTime(items[i].SelectSingleNode("pubDate").InnerText);
+                        feed.PubDate = Convert.ToDateTime(items[i].SelectSingleNode("pubDate").InnerText, CultureInfo.InvariantCulture);
                     }
 
                     if (items[i].SelectSingleNode("content:encoded", Manager) != null)

@@ -17,7 +17,8 @@ namespace WelteLin
         {
             get
             {
-                return (ConnectivityManager.ActiveNetworkInfo.Type == ConnectivityType.Wifi);
+                NetworkInfo netInfo = ConnectivityManager.ActiveNetworkInfo;
+                return (netInfo != null && netInfo.Type == ConnectivityType.Wifi);
             }
         }
 

@@ -1,6 +1,8 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Text.RegularExpressions;
+using Android.Views;
 using Android.Widget;
 using WelteLin;
 using Xunit;
@@ -37,6 +39,53 @@ namespace TaldanoTests
 					Assert.Contains("0: Dongle firmware 1.02 available | " + Day(5, 14, 9, 0), screen);
 					Assert.Contains("1: New dealers in the network | " + Day(4, 2, 14, 15), screen);
 					Assert.Contains("2: TALDANO Mobile 2.0 released | " + Day(3, 5, 10, 30), screen);
+				}
+			});
+		}
+
+		/// <summary>The feed's English dates are read on a phone set to Thai (Buddhist calendar) too.</summary>
+		[Fact]
+		public void FeedItemsReachTheHomeListOnAThaiPhone()
+		{
+			TestApp.Isolated(() =>
+			{
+				CultureInfo.DefaultThreadCurrentCulture = CultureInfo.CurrentCulture = new CultureInfo("th-TH");
+				using (var app = new TestApp(dongle: null, web: true))
+				{
+					Assert.True(Rows(app, Resource.Id.overscroll_list, 3, 10));
+					Assert.Contains("0: Dongle firmware 1.02 available | " + Day(5, 14, 9, 0), app.Run("screen"));
+				}
+			});
+		}
+
+		/// <summary>With the server away, the failed fetch hides the news spinner.</summary>
+		[Fact]
+		public void AFailedFetchHidesTheNewsSpinner()
+		{
+			TestApp.Isolated(() =>
+			{
+				using (var app = new TestApp(dongle: null, web: false))
+				{
+					var pbNews = app.Main.FindViewById<ProgressBar>(Resource.Id.pbNews);
+					Assert.True(app.Host.WaitFor(() => pbNews.Visibility == ViewStates.Gone, 10));
+				}
+			});
+		}
+
+		/// <summary>Offline, a pull ends at once and the list stays.</summary>
+		[Fact]
+		public void AnOfflinePullEnds()
+		{
+			TestApp.Isolated(() =>
+			{
+				using (var app = new TestApp(dongle: null, web: true))
+				{
+					Assert.True(Rows(app, Resource.Id.overscroll_list, 3, 10));
+					var refresh = app.Main.FindViewById<Android.Support.V4.Widget.SwipeRefreshLayout>(Resource.Id.swipeRefresh);
+					app.Host.Offline = true;
+					app.Run("pull swipeRefresh");
+					Assert.True(app.Host.WaitFor(() => !refresh.Refreshing, 5), "the pull spinner stops");
+					Assert.True(Rows(app, Resource.Id.overscroll_list, 3, 0));
 				}
 			});
 		}

@@ -65,6 +65,12 @@ namespace StandIn.Host
 			get { return ActivityStack.Top; }
 		}
 
+		// The phone has no active network: ConnectivityManager.ActiveNetworkInfo is null.
+		public bool Offline {
+			get { return Android.Net.ConnectivityManager.Offline; }
+			set { Android.Net.ConnectivityManager.Offline = value; }
+		}
+
 		public static AndroidHost Start(string appAssemblyPath, string dataDir, string dongleFile, TextWriter output)
 		{
 			AndroidHost.output = output ?? Console.Out;

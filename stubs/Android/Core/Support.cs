@@ -376,7 +376,16 @@ namespace Android.Support.V4.Widget
 		{
 		}
 
-		public bool Refreshing { get; set; }
+		bool refreshing;
+
+		public bool Refreshing {
+			get { return refreshing; }
+			set {
+				if (value != refreshing)
+					CheckThread();
+				refreshing = value;
+			}
+		}
 
 		public event EventHandler Refresh;
 

@@ -93,7 +93,18 @@ namespace Android.Views
 
 		public virtual ViewStates Visibility {
 			get { return visibility; }
-			set { visibility = value; }
+			set {
+				if (value != visibility)
+					CheckThread();
+				visibility = value;
+			}
+		}
+
+		// As Android's view root: a shown view changes only on the main thread.
+		internal void CheckThread()
+		{
+			if (hostShown && Android.OS.Looper.MainLooper != null && !Android.OS.Looper.MainLooper.IsCurrent)
+				throw new Java.Lang.RuntimeException("Only the original thread that created a view hierarchy can touch its views.");
 		}
 
 		public IViewParent Parent {

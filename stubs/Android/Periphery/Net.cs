@@ -1,5 +1,5 @@
-// Stand-in for Xamarin.Android's Android.Net: a connectivity manager that always reports a connected Wi-Fi
-// network (the host reaches the web through http_proxy), NetworkInfo, and Uri.
+// Stand-in for Xamarin.Android's Android.Net: a connectivity manager that reports a connected Wi-Fi
+// network (the host reaches the web through http_proxy), or none while the host is offline, NetworkInfo, and Uri.
 using System;
 
 namespace Android.Net
@@ -17,9 +17,11 @@ namespace Android.Net
 		{
 		}
 
+		internal static bool Offline;
+
 		public NetworkInfo ActiveNetworkInfo
 		{
-			get { return new NetworkInfo(); }
+			get { return Offline ? null : new NetworkInfo(); }
 		}
 	}
 
