@@ -381,6 +381,7 @@ namespace WelteLin
                 ((Activity)Activity).RunOnUiThread(() =>
                 {
                     new TALDANOAlertDialog("No Internet connection", "Please check your Internet connection and try again", Activity);
+                    SwipeRefresh.Refreshing = false;
                 });
             }
         }

@@ -185,7 +185,7 @@ namespace WelteLin {
 				float d = MaxX - MinX;
 				// X values sit at even indices of dataset 0, so Datapoint * 2 - 2 is the time of
 				// the last sample; the shift is skipped if it would push MinX to zero or below.
-				if (MaxX != memMgr.GetValue (0, memMgr.Datapoint * 2) && (MinX + (memMgr.GetValue (0, memMgr.Datapoint * 2 - 2) - MaxX)) > 0) {
+				if (MaxX != memMgr.GetValue (0, memMgr.Datapoint * 2 - 2) && (MinX + (memMgr.GetValue (0, memMgr.Datapoint * 2 - 2) - MaxX)) > 0) {
 					MaxX += memMgr.GetValue (0, memMgr.Datapoint * 2 - 2) - MaxX;
 					MinX = MaxX - d;
 				}
@@ -224,8 +224,8 @@ namespace WelteLin {
 		protected override void OnResize (EventArgs e)
 		{
 			base.OnResize (e);
-			UpdateValueAxis (true);
 			if (AxisXLabels [0] != null) {
+				UpdateValueAxis (true);
 				UpdateTimeAxis ();
 			}
 			Log.Error ("Graph", "Resize");
@@ -233,12 +233,12 @@ namespace WelteLin {
 		}
 
 		/// <summary>
-		/// Tries a GLES 2.0 context first, then a 32-bit colour mode with no depth or stencil;
-		/// throws if both fail.
+		/// Tries a GLES 1.1 context, which the fixed-function drawing needs, first, then a 32-bit
+		/// colour mode with no depth or stencil; throws if both fail.
 		/// </summary>
 		protected override void CreateFrameBuffer ()
 		{
-			this.GLContextVersion = GLContextVersion.Gles2_0;
+			this.GLContextVersion = GLContextVersion.Gles1_1;
 			try {
 				base.CreateFrameBuffer ();
 				GL.Viewport (0, 0, this.Width, this.Height);
@@ -424,8 +424,9 @@ namespace WelteLin {
 			MaxY = 0;
 			MinY = 100;
 			memMgr.Datapoint = 0;
-			// Each call subscribes again, so calling Reset more than once on the same memory
-			// manager makes HandleDataAdded run that many times per sample.
+			// Unsubscribing first keeps HandleDataAdded at one run per sample when Reset is called
+			// again on the same memory manager.
+			memMgr.DataAdded -= new EventHandler (HandleDataAdded);
 			memMgr.DataAdded += new EventHandler (HandleDataAdded);
 
 			if (!memMgr.DumpMode) {

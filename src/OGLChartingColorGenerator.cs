@@ -16,7 +16,7 @@ namespace WelteLin
 		/// </summary>
 		public static List<Color> GetColors (int number)
 		{
-			Color BaseColor = System.Drawing.Color.FromArgb (System.Convert.ToInt32 ("DD66cc", 16));
+			Color BaseColor = System.Drawing.Color.FromArgb (System.Convert.ToInt32 ("FFDD66cc", 16));
 			double base_hue = new HSLColor (BaseColor).Hue;
 
 			List<Color> result = new List<Color> ();

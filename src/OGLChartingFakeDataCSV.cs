@@ -50,6 +50,7 @@ namespace WelteLin
 		{
 			timer.Stop ();
 			timer.Dispose ();
+			file.Close ();
 		}
 
 		float[] GeneratePacket()
@@ -58,6 +59,7 @@ namespace WelteLin
 			// At end of file the asset is reopened and its header skipped again, so playback loops
 			// forever.
 			if ((line = file.ReadLine ()) == null) {
+				file.Close ();
 				fs = assetManager.Open ("session.demo.csv");
 				file = new StreamReader (fs);
 				file.ReadLine ();

@@ -231,7 +231,8 @@ namespace WelteLin
 			for (int i = 0; i < blocks.Count; i++) 
 			{
 				if (i == 0) {
-					if (blocks [i].MinX <= value && blocks [i].MaxX >= value)
+					// A value before the first point is attributed to block 0.
+					if (blocks [i].MaxX >= value)
 						return i;
 				} else {
 					// A value in the gap before block i is attributed to block i.

@@ -99,16 +99,15 @@ namespace WelteLin
 		public static FontFile Load(string filename)
 		{
 			XmlSerializer ser = new XmlSerializer(typeof(FontFile));
-			TextReader tr = new StreamReader(filename);
-			FontFile response = (FontFile)ser.Deserialize(tr);
-			tr.Close();
+			FontFile response;
+			using (TextReader tr = new StreamReader(filename))
+				response = (FontFile)ser.Deserialize(tr);
 
 			response.Characters = new Hashtable();
 			foreach(FontChar c in response.Chars)
 			{
-				// Convert.ToByte throws for IDs above 255, and a duplicate ID throws from
-				// Hashtable.Add.
-				response.Characters.Add(Convert.ToChar(Convert.ToByte(c.ID)), c);
+				// A duplicate ID throws from Hashtable.Add.
+				response.Characters.Add(Convert.ToChar(c.ID), c);
 			}
 
 			return response;
@@ -117,18 +116,18 @@ namespace WelteLin
 		public static FontFile Load(Stream input)
 		{
 			XmlSerializer ser = new XmlSerializer(typeof(FontFile));
-			TextReader tr = new StreamReader(input);
-			FontFile response = (FontFile)ser.Deserialize(tr);
+			FontFile response;
 			// Closing the reader also closes the caller's stream.
-			tr.Close();
+			using (TextReader tr = new StreamReader(input))
+				response = (FontFile)ser.Deserialize(tr);
 
 			response.Characters = new Hashtable();
 			foreach(FontChar c in response.Chars)
 			{
-				Console.WriteLine (Convert.ToString (Convert.ToChar (Convert.ToByte (c.ID))));
+				Console.WriteLine (Convert.ToString (Convert.ToChar (c.ID)));
 				// Keys here are one-character strings, while the file overload uses char keys.
 				// Lookups must match the loader used.
-				response.Characters.Add(Convert.ToString(Convert.ToChar(Convert.ToByte(c.ID))), c);
+				response.Characters.Add(Convert.ToString(Convert.ToChar(c.ID)), c);
 			}
 
 

@@ -73,6 +73,7 @@ namespace WelteLin
 
             GL.MatrixMode(All.Projection);
             GL.PushMatrix();
+            GL.LoadIdentity();
             GL.Ortho(0, w, 0, h, -1, 1);
             // Leaves the modelview matrix current, because the draw methods push and pop on it.
             GL.MatrixMode(All.Modelview);
@@ -126,8 +127,7 @@ namespace WelteLin
             SizeF res = new SizeF();
             TextProcessor.TextToTriangles(txt, this.font, out v, out t);
             // Subtracts the first glyph's lower-right x (v[2]) and y (v[3]) from the last vertex,
-            // the upper-right corner of the last drawn glyph. A space adds no vertices, so the
-            // array still has zero entries at its end.
+            // the upper-right corner of the last drawn glyph.
             res.Width = (v[v.Length - 2] - v[2]) * scale;
             res.Height = (v[v.Length - 1] - v[3]) * scale;
             return res;
@@ -199,7 +199,7 @@ namespace WelteLin
             bg_v[2] = v[4];
             bg_v[3] = v[5];
 
-            // Last two vertices: the top-left and top-right corners of the last glyph. As a
+            // Last two vertices: the bottom-right and top-right corners of the last glyph. As a
             // triangle strip, the four points cover the span from the first glyph to the last.
             bg_v[4] = v[v.Length - 4];
             bg_v[5] = v[v.Length - 3];
@@ -227,8 +227,7 @@ namespace WelteLin
 
             GL.VertexPointer(2, All.Float, 0, v);
             GL.EnableClientState(All.VertexArray);
-            // Draws one vertex per (x, y) pair. Spaces leave zeroed triples at the end, which draw
-            // as degenerate triangles.
+            // Draws one vertex per (x, y) pair.
             GL.DrawArrays(All.Triangles, 0, v.Length / 2);
             GL.PopMatrix();
         }

@@ -18,7 +18,7 @@ namespace WelteLin
         public static void TextToTriangles(string txt, FontFile ff, out float[] v, out float[] t)
         {
             // Twelve floats per character: two triangles of three (x, y) vertices. A space writes
-            // nothing, so its slot, or slots at the end, stay zero.
+            // nothing, so the arrays are cut to the glyphs written.
             float[] tex_coords = new float[txt.Length * 12];
             float[] vertices = new float[txt.Length * 12];
             int counter = 0;
@@ -85,6 +85,8 @@ namespace WelteLin
                 tex_coords[counter++] = temp_x2;
                 tex_coords[counter++] = temp_y2;
             }
+            System.Array.Resize(ref vertices, counter);
+            System.Array.Resize(ref tex_coords, counter);
             
             v = vertices;
             t = tex_coords;

@@ -76,6 +76,27 @@ namespace TaldanoTests
 		}
 
 		[Fact]
+		public void TapLeftOfTheFirstSamplePutsThePickerOnIt()
+		{
+			TestApp.Isolated(() =>
+			{
+				using (var app = new TestApp(web: true))
+				{
+					app.Run("tab 2", "pull swiperefresh");
+					app.WaitForScreen("1: Demo engine | 4 parameters", 10);
+					app.Run("item loggingList 1", "tap btnSplit", "press Yes", "tap btnStart");
+					var c1 = app.Host.TopActivity.FindViewById<OGLCharting>(Resource.Id.oglGraph1);
+					Assert.True(app.Host.WaitFor(() => c1.MemoryManager.Datapoint >= 3, 5));
+					// The window starts at 0; a tap in the label strip asks for a time before it.
+					app.Run("touch oglGraph1 20 100");
+					Assert.True(app.Host.WaitFor(() => c1.isPickerShown, 2));
+					// The marks sit at the first sample's values (Boost pressure 61.6, Accelerator pedal 61.8).
+					Assert.Matches(@"oglGraph1 OGLCharting \d+x\d+ frame: [^\n]*\[lines 5: 4 points, x [-\d.]+\.\.[\d.]+, y 61\.6\.\.61\.8\]", app.WaitForScreen("[lines 5:", 5));
+				}
+			});
+		}
+
+		[Fact]
 		public void AssignmentSavedOnStartComesBackWhenTheGroupOpensAgain()
 		{
 			TestApp.Isolated(() =>

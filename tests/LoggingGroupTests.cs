@@ -63,6 +63,21 @@ namespace TaldanoTests
 		}
 
 		[Fact]
+		public void OfflinePullShowsTheAlertAndStopsTheSpinner()
+		{
+			TestApp.Isolated(() =>
+			{
+				using (var app = new TestApp(web: true))
+				{
+					app.Host.Offline = true;
+					var screen = app.Run("tab 2", "pull swiperefresh", "screen");
+					Assert.Contains("dialog: No Internet connection", screen);
+					Assert.DoesNotContain("(refreshing)", screen);
+				}
+			});
+		}
+
+		[Fact]
 		public void CustomGroupIsMadeEditedAndDeletedThroughTheTab()
 		{
 			TestApp.Isolated(() =>
