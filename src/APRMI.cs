@@ -61,7 +61,7 @@ namespace WelteLin
 			private BluetoothSocket mSocket; 
 			private BluetoothDevice mDevice; 
 			private APRMI mService; 
-			private int method = 0;
+			private static int method = 0;
 			public ConnectThread(BluetoothDevice device, APRMI service)
 			{
 				mDevice = device;
@@ -88,6 +88,11 @@ namespace WelteLin
 				// Always cancel discovery because it will slow down a connection
 				mService.mAdapter.CancelDiscovery();
 				Log.Error("Discovering", mService.mAdapter.IsDiscovering.ToString());
+				if (mSocket == null)
+				{
+					mService.ConnectionFailed();
+					return;
+				}
 				// Make a connection to the BluetoothSocket
 				try
 				{
@@ -113,7 +118,7 @@ namespace WelteLin
 				}
 
 				// Reset the ConnectThread because we're done
-				lock (this)
+				lock (mService)
 				{
 					mService.mConnectThread = null;
 				}
@@ -126,7 +131,8 @@ namespace WelteLin
 			{
 				try
 				{
-					mSocket.Close();
+					if (mSocket != null)
+						mSocket.Close();
 				}
 				catch (Java.IO.IOException e)
 				{

@@ -298,6 +298,11 @@ namespace WelteLin
 		public void SendDataWithResponse (byte[] packet, double tout)
 		{
 			MI.SendPacket (packet);
+			if (timeout != null)
+			{
+				timeout.Stop ();
+				timeout.Dispose ();
+			}
 			timeout = new Timer ();
 			timeout.AutoReset = false;
 			timeout.Interval = tout;

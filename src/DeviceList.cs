@@ -159,6 +159,8 @@ namespace WelteLin
 			btAdapter.CancelDiscovery ();
 
 			string info = ((e.View as TextView).Text).ToString ();
+			if (info.Length < 17) // the "No devices found" entry holds no address
+				return;
 			string address = info.Substring (info.Length - 17);
 
 			var returnIntent = new Intent ();

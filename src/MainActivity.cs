@@ -813,7 +813,7 @@ namespace WelteLin
 
         public void ClearDTC()
         {
-            if (mi.IsConnected())
+            if (mi != null && mi.IsConnected())
             {
                 new Thread(new ThreadStart(delegate
                 {

@@ -138,11 +138,10 @@ namespace WelteLin
 						Output.Data.Add("AtHome", "True");
 					else
 						Output.Data.Add("AtHome", "False");
+					stage++;
 					// Binding is the last step, so only this path reports RESULT_OK.
 					Output.Result = APRMISequenceResult.SequenceResult.RESULT_OK;
 					EndSequence();
-					// Runs after EndSequence has set stage to -1, leaving it at 0.
-					stage++;
 					break;
 				default:
 					break;

@@ -129,7 +129,7 @@ namespace WelteLin
 				return;
 			} else {
 				Log.Error ("TALDANOUpdateSequence", "Update not needed");
-				Output.Result = APRMISequenceResult.SequenceResult.RESULT_FAIL;
+				Output.Result = APRMISequenceResult.SequenceResult.RESULT_OK;
 				EndSequence ();
 			}
 		}
@@ -144,7 +144,7 @@ namespace WelteLin
 
 				if (System.IO.File.Exists(DongleUpdateCheckTimestampFile))
 					System.IO.File.Delete(DongleUpdateCheckTimestampFile);
-				System.IO.File.Create (DongleUpdateCheckTimestampFile);
+				System.IO.File.Create (DongleUpdateCheckTimestampFile).Close ();
 
 				PerformUpdate();
             }
@@ -176,6 +176,8 @@ namespace WelteLin
 			Log.Error ("TALDANOUpdateSequence", "Performing update");
 			if (needupdate == null) {
 				_updStatus = UpdateStatus.NotUpdating;
+				Output.Result = APRMISequenceResult.SequenceResult.RESULT_OK;
+				EndSequence ();
 				return;
 			}
 
@@ -343,7 +345,7 @@ namespace WelteLin
 						if (Cancelled) return;
 
 						Log.Error("UPDATE", "OK");
-						Output.Result = APRMISequenceResult.SequenceResult.RESULT_OK;
+						Output.Result = (_updStatus == UpdateStatus.AppFinished) ? APRMISequenceResult.SequenceResult.RESULT_OK : APRMISequenceResult.SequenceResult.RESULT_FAIL;
 						EndSequence();
 					}
 		});
@@ -420,6 +422,7 @@ namespace WelteLin
 					sendPacket [4 + i] = imageData [cpt * PACKET_SIZE + i];
 				}
 
+				ackReceived = false;
 				Interface.SendData (sendPacket);
 
 				UpdateProgress (cpt / (float)NumPacket);
@@ -466,6 +469,7 @@ namespace WelteLin
 					sendPacket [4 + i] = imageData [(lastPacket+1) * PACKET_SIZE + i];
 				}
 
+				ackReceived = false;
 				Interface.SendData (sendPacket);
 
 				if ((lastPacket+1) % 10 == 9)
@@ -540,7 +544,7 @@ namespace WelteLin
 			ackReceived = false;
 			Interface.SendData (sendPacket);
 
-			if (ErrorMessage.Length > 0) {
+			if (ErrorMessage.Length > 0 && !Cancelled) { // a sequence already ended is not ended again
 				Parent.RunOnUiThread (new Action (() => {
 					progressDialog.Hide ();
 					DisplayPopup ("Error", ErrorMessage);

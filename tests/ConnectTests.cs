@@ -1,4 +1,6 @@
+using System.IO;
 using System.Linq;
+using Android.Bluetooth;
 using WelteLin;
 using Xunit;
 
@@ -66,6 +68,43 @@ namespace TaldanoTests
 					app.Run("item paireddevs 1");
 					Assert.True(app.Host.WaitFor(() => app.Main.mi.Status == APRMIWrapper.ConnectionStatus.Validated, 20));
 					Assert.Equal("00:12:6F:7A:00:02", app.Main.mi.DeviceAddress);
+				}
+			});
+		}
+
+		/// <summary>A scan that finds nothing lists "No devices found"; tapping it leaves the list open.</summary>
+		[Fact]
+		public void TappingNoDevicesFoundKeepsTheListOpen()
+		{
+			TestApp.Isolated(() =>
+			{
+				using (var app = new TestApp(dongle: "descriptions/two-dongles.xml", web: true))
+				{
+					app.NoFirmwareUpdate();
+					BluetoothAdapter.World.Devices.First(d => d.Name == "TALDANO-MOBILE-0003").InRange = false;
+					app.WaitForScreen("== DeviceList", 10);
+					app.Run("tap btn_scan");
+					Assert.Contains("0: No devices found", app.WaitForScreen("newdevs ListView (1 rows)", 5));
+					var shown = app.Run("item newdevs 0", "screen");
+					Assert.DoesNotContain("exception", shown);
+					Assert.Contains("== DeviceList", shown);
+				}
+			});
+		}
+
+		/// <summary>Each connect attempt takes the next way of making the socket: the third uses the second way.</summary>
+		[Fact]
+		public void RetriesAfterAFailedConnectTryTheNextSocketMethod()
+		{
+			TestApp.Isolated(() =>
+			{
+				using (var app = new TestApp(dongle: "descriptions/out-of-range.xml", web: true))
+				{
+					app.NoFirmwareUpdate();
+					var log = Path.Combine(app.DataDir, "external", "TALDANO", "log.txt");
+					Assert.True(app.Host.WaitFor(() => { try { return File.ReadAllText(log).Contains("Method: 2"); } catch (IOException) { return false; } }, 20));
+					BluetoothAdapter.World.Devices.First(d => d.IsDongle).InRange = true;
+					Assert.True(app.Host.WaitFor(() => app.Main.mi.Status == APRMIWrapper.ConnectionStatus.Validated, 20));
 				}
 			});
 		}

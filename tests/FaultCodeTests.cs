@@ -65,6 +65,20 @@ namespace TaldanoTests
 			});
 		}
 
+		[Fact]
+		public void ClearingWithoutBluetoothSaysTheDongleIsNotConnected()
+		{
+			TestApp.Isolated(() =>
+			{
+				using (var app = new TestApp(dongle: "descriptions/no-bt.xml", web: true))
+				{
+					Assert.True(app.WaitForOutput("dialog: No Bluetooth", 10));
+					app.Run("press OK", "tab 3", "tap btnClearDTC");
+					Assert.Contains("dialog: Dongle not connected | Please connect your device to dongle to clear fault codes", app.Run("press Yes"));
+				}
+			});
+		}
+
 		/// <summary>
 		/// A definition matches code and protocol; the refresh button fetches them again; selecting
 		/// the tab with definitions kept fetches nothing; a failed fetch says so and keeps them.

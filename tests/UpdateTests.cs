@@ -24,6 +24,23 @@ namespace TaldanoTests
 			});
 		}
 
+		/// <summary>The dongle misses data packet 19, so its acknowledgement stays away and packets 10 to 19 go again.</summary>
+		[Fact]
+		public void ADataPacketTheDongleMissesIsSentAgain()
+		{
+			TestApp.Isolated(() =>
+			{
+				using (var app = new TestApp(dongle: "dongle.xml", web: true))
+				{
+					BluetoothAdapter.World.Dongle.MissPacket = 19;
+					Assert.True(app.WaitForOutput("dialog: Hardware update", 20));
+					app.Run("press Yes");
+					Assert.True(app.Host.WaitFor(() => app.Main.mi.Status == APRMIWrapper.ConnectionStatus.Validated, 30));
+					Assert.Equal(0x0102, BluetoothAdapter.World.Dongle.AppVersion);
+				}
+			});
+		}
+
 		[Fact]
 		public void ACrcThatDoesNotFitTheImageEndsInUpErrAndTheOldVersion()
 		{
@@ -98,6 +115,21 @@ namespace TaldanoTests
 					Assert.True(app.Host.WaitFor(() => app.Main.mi.Status == APRMIWrapper.ConnectionStatus.Validated, 20));
 					Assert.Single(System.Text.RegularExpressions.Regex.Matches(app.Output, "dialog: Hardware update"));
 					Assert.Equal(0x0100, BluetoothAdapter.World.Dongle.AppVersion);
+				}
+			});
+		}
+
+		/// <summary>The service answers with no update data: the dongle is validated as it is.</summary>
+		[Fact]
+		public void WithNoUpdateDataTheDongleIsValidatedAsItIs()
+		{
+			TestApp.Isolated(() =>
+			{
+				using (var app = new TestApp(dongle: "dongle.xml", web: true))
+				{
+					File.Delete(Path.Combine(app.WebData, "firmware.xml"));
+					Assert.True(app.Host.WaitFor(() => app.Main.mi.Status == APRMIWrapper.ConnectionStatus.Validated, 20));
+					Assert.DoesNotContain("dialog: Hardware update", app.Output);
 				}
 			});
 		}

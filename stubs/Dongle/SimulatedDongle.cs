@@ -71,6 +71,7 @@ namespace StandIn.Dongle
 		public DongleMode Mode;
 		public byte LogInitStatus;       // what A8 00 answers: 00 session open, anything else failed
 		public bool Powered = true;
+		public int MissPacket = -1;      // an update data index the dongle misses once, as a radio loss would
 
 		// The update under way (E5 00 / E5 01 / E5 02)
 		public bool UpdateInitReceived;
@@ -220,6 +221,7 @@ namespace StandIn.Dongle
 				case 0x01:   // data: index(2) then up to 200 bytes, stored at index * 200
 					if (rq.Length < 4) break;
 					int index = rq[2] | rq[3] << 8;
+					if (index == MissPacket) { MissPacket = -1; break; }
 					int at = index * UpdatePacketSize, n = rq.Length - 4;
 					if (image.Length < at + n) Array.Resize(ref image, at + n);
 					Array.Copy(rq, 4, image, at, n);

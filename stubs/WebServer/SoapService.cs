@@ -273,6 +273,8 @@ namespace StandIn.Web
                 XmlElement e = version == null ? null : version.ChildNodes.OfType<XmlElement>().FirstOrDefault(c => c.LocalName == name);
                 return e == null ? 0 : long.Parse(e.InnerText.Trim(), CultureInfo.InvariantCulture);
             };
+            if (!File.Exists(System.IO.Path.Combine(dataDir, "firmware.xml")))
+                return;   // no firmware.xml: the answer holds no update data
             XElement root = Load("firmware.xml").Root;
 
             w.Begin("return", "DongleUpdate");
