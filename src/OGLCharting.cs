@@ -768,7 +768,10 @@ namespace WelteLin {
 		public override bool OnTouchEvent (Android.Views.MotionEvent e)
 		{
 			// The scale detector sees every event; scroll and tap gestures are passed on only
-			// while no pinch is in progress.
+			// while no pinch is in progress. Until Start gives the chart its memory manager there
+			// is nothing to pan, zoom or pick, so touches are taken and dropped.
+			if (memMgr == null)
+				return true;
 			_gestureDetector2.OnTouchEvent (e);
 			if (_gestureDetector2.IsInProgress == false) {
 				if (_gestureDetector1 != null) {

@@ -19,6 +19,8 @@ namespace TaldanoTests
 					app.WaitForScreen("1: Demo engine | 4 parameters", 10);
 					app.Run("item loggingList 1");
 					Assert.True(app.Host.WaitFor(() => app.Host.TopActivity is ChartingActivity, 5));
+					// Touches before Start, with no data yet, do nothing.
+					Assert.DoesNotContain("exception", app.Run("touch oglGraph1 300 100", "swipe oglGraph1 -200 0", "wait 1"));
 					Assert.Contains("Please assign at least one parameter to each logging graph.", app.Run("tap btnStart"));
 					app.Run("press OK", "tap btnSplit", "press Yes", "item lstVars 0");
 					Assert.Contains("0: Engine speed | No graph\n      1: Coolant temperature | Graph 2\n      2: Boost pressure | Graph 1\n      3: Accelerator pedal | Graph 1", app.Run("screen"));
