@@ -443,8 +443,7 @@ namespace WelteLin
 
         void IncomingDemoDataHandler(float[] data)
         {
-			float tstamp = 0;
-            tstamp = data[0];
+            float tstamp = data[0];
 
             // A demo timestamp of exactly 0 is treated as not yet set, like timeZero for live
             // data.

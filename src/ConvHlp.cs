@@ -42,8 +42,7 @@ namespace WelteLin
 			byte[] intBytes = BitConverter.GetBytes(intValue);
 			if (!BitConverter.IsLittleEndian)
 				Array.Reverse(intBytes);
-			byte[] result = intBytes;
-			return result;
+			return intBytes;
 		}
 
 		public static byte[] UInt16ToArray(ushort intValue)
@@ -51,24 +50,21 @@ namespace WelteLin
 			byte[] intBytes = BitConverter.GetBytes(intValue);
 			if (!BitConverter.IsLittleEndian)
 				Array.Reverse(intBytes);
-			byte[] result = intBytes;
-			return result;
+			return intBytes;
 		}
 		public static byte[] Int32ToArray(int intValue)
 		{
 			byte[] intBytes = BitConverter.GetBytes(intValue);
 			if (!BitConverter.IsLittleEndian)
 				Array.Reverse(intBytes);
-			byte[] result = intBytes;
-			return result;
+			return intBytes;
 		}
 		public static byte[] Int16ToArray(short intValue)
 		{
 			byte[] intBytes = BitConverter.GetBytes(intValue);
 			if (!BitConverter.IsLittleEndian)
 				Array.Reverse(intBytes);
-			byte[] result = intBytes;
-			return result;
+			return intBytes;
 		}
 
 		public static byte[] StringToArray(String strValue, int start, int len)

@@ -497,8 +497,7 @@ namespace WelteLin {
 
 		public void UpdatePicker ()
 		{
-			float x = pickerX;
-			PutPicker (x);
+			PutPicker (pickerX);
 		}
 
 

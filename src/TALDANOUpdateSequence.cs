@@ -162,12 +162,10 @@ namespace WelteLin
 			Log.Error ("TALDANOUpdateSequence", "Downloading data from: "+url);
 
             WebRequest req = WebRequest.Create(url);
-            byte[] results = new byte[1];
             using (WebResponse response = req.GetResponse())
             using(BinaryReader reader = new BinaryReader(response.GetResponseStream()))
             {
-                results = reader.ReadBytes(2097152);
-                return results; 
+                return reader.ReadBytes(2097152);
             }
         }
 
@@ -566,7 +564,7 @@ namespace WelteLin
 		{
 			Log.Error (header, message);
 
-			TALDANOAlertDialog dlg = new TALDANOAlertDialog(header, message, Parent);
+			new TALDANOAlertDialog(header, message, Parent);
 		}
 
 		private void UpdateProgress(float Percentage)

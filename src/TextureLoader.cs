@@ -34,11 +34,7 @@ namespace WelteLin
         /// </returns>
         public static int[] LoadTexture(Context ctx, string texname, out int width, out int height)
         {
-            int w;
-            int h;
-            int[] buffer = GetTextureFromBitmapResource(ctx, texname, out w, out h);
-            width = w; height = h;
-            return buffer;
+            return GetTextureFromBitmapResource(ctx, texname, out width, out height);
         }
 
         #endregion
