@@ -205,7 +205,7 @@ namespace WelteLin
             
 			public override void HandleMessage (Android.OS.Message msg)
 			{
-				switch ((int)(msg.What))
+				switch (msg.What)
 				{
 				case (int)APRMI.ConnectionMessage.MSG_CONNECTING:
 					// Connecting

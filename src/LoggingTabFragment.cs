@@ -363,7 +363,7 @@ namespace WelteLin
                 Thread th = new Thread(() =>
                 {
                     RefreshTALDANOData();
-                    ((Activity)Ctext).RunOnUiThread(() =>
+                    Ctext.RunOnUiThread(() =>
                     {
                         RefreshGroupsTable();
                         if (ReloadFinished != null)
@@ -378,7 +378,7 @@ namespace WelteLin
                 th.Start();
             } else
             {
-                ((Activity)Activity).RunOnUiThread(() =>
+                Activity.RunOnUiThread(() =>
                 {
                     new TALDANOAlertDialog("No Internet connection", "Please check your Internet connection and try again", Activity);
                     SwipeRefresh.Refreshing = false;
@@ -411,7 +411,7 @@ namespace WelteLin
             }
             catch (Exception)
             {
-                ((Activity)Activity).RunOnUiThread(() =>
+                Activity.RunOnUiThread(() =>
                 {
                     new TALDANOAlertDialog("Connection error", "Please check your Internet connection and try again", Activity);
                 });
@@ -521,7 +521,7 @@ namespace WelteLin
         /// </summary>
         void PerformUIChecks()
         {
-            ((Activity)Activity).RunOnUiThread(() =>
+            Activity.RunOnUiThread(() =>
             {
                 if (Groups.Count == 0)
                 {

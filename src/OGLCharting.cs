@@ -458,7 +458,7 @@ namespace WelteLin {
 
 			int j = 4;
 			// Each mark is 3% of the visible time span wide, centred on the sample time.
-			float h = (float)(MaxX - MinX) * 0.03f / 2;
+			float h = (MaxX - MinX) * 0.03f / 2;
 			for (int i = 0; i < Parameters.Count; i++) {
 				Picker [j++] = memMgr.GetValue (i, (int)Xt) - h;
 				Picker [j++] = memMgr.GetValue (i, (int)Xt + 1);
@@ -559,7 +559,7 @@ namespace WelteLin {
 				label.ForeColor = LineColors [i];
 				label.Position.X = 150;
 				label.Position.Y = (int)MaxY + 50;
-				maxNameLen = (float)Math.Max (maxNameLen, txt.GetStringSize2 (Parameters [i].Parameter.Description_Eng.Trim (), .6f).Width);
+				maxNameLen = Math.Max (maxNameLen, txt.GetStringSize2 (Parameters [i].Parameter.Description_Eng.Trim (), .6f).Width);
 				Legend.Add (label);
 			}
 		

@@ -21,7 +21,7 @@ namespace WelteLin
 
 			List<Color> result = new List<Color> ();
 			result.Add (BaseColor);
-			double step = (double)(240.0 / number);
+			double step = 240.0 / number;
 			for (int i=1; i<number; i++) {
 				HSLColor tmp = new HSLColor (BaseColor);
 				tmp.Hue = (base_hue + (step)*i) % 240;

@@ -493,7 +493,7 @@ namespace WelteLin
 
 			sendPacket [0] = 0xE5;
 			sendPacket [1] = 0x04;
-			sendPacket [2] = ((int)area == (int)UpdateAreas.Bootloader) ? (byte)0x20 : (byte)0x21;
+			sendPacket [2] = (area == UpdateAreas.Bootloader) ? (byte)0x20 : (byte)0x21;
 
 			Interface.SendData (sendPacket);
 		}
@@ -528,7 +528,7 @@ namespace WelteLin
 
 		void ErrorEnd(UpdateAreas area, string ErrorDesc)
 		{
-			_updStatus = ((int)area == (int)UpdateAreas.Bootloader) ? UpdateStatus.BootloaderFailed : UpdateStatus.AppFailed;
+			_updStatus = (area == UpdateAreas.Bootloader) ? UpdateStatus.BootloaderFailed : UpdateStatus.AppFailed;
 			EndUpdate (false, ErrorDesc);
 		}
 
