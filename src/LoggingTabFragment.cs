@@ -256,7 +256,7 @@ namespace WelteLin
                     // On SDK 18 and below the CSV is sent as a file URI in a mail intent. On newer
                     // versions the user picks a target document, and the copy is finished from the
                     // activity result using ma.origPath.
-                    if ((int)Android.OS.Build.VERSION.SdkInt <= 18)
+                    if (Android.OS.Build.VERSION.SdkInt <= BuildVersionCodes.JellyBeanMr2)
                         ShareSession(dbls[item[1]].SessionID);
                     else
                         ShareSessionEx(dbls[item[1]].SessionID);

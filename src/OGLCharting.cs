@@ -668,7 +668,7 @@ namespace WelteLin {
 		public void UpdateTimeAxis ()
 		{
 			// Ticks are made in seconds for round values, then scaled back to milliseconds.
-			List<double> ticks = OGLChartingAxis.Generate ((int)Math.Min (this.Width / MAX_X_TICKS, 5), MinX / 1000, MaxX / 1000);
+			List<double> ticks = OGLChartingAxis.Generate ((int)Math.Min (this.Width / MAX_X_TICKS, MAX_X_TICKS), MinX / 1000, MaxX / 1000);
 			if (ticks.Count > 0) {
 
 				// Ticks on or beyond the window edges are dropped so no grid line falls on the

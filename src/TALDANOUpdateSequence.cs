@@ -396,7 +396,7 @@ namespace WelteLin
 
 			Thread.Sleep (PACKET_SIZE);
 
-			uint NumPacket = imageSize / 200;
+			uint NumPacket = imageSize / PACKET_SIZE;
 
 			int cpt = 0;
 			int lastPacket = -1;
@@ -416,7 +416,7 @@ namespace WelteLin
 				sendPacket [3] = (byte)(cpt >> 8);
 				lastPacket = cpt;
 
-				for (int i = 0; i < 200; i++) {
+				for (int i = 0; i < PACKET_SIZE; i++) {
 					sendPacket [4 + i] = imageData [cpt * PACKET_SIZE + i];
 				}
 
@@ -449,7 +449,7 @@ namespace WelteLin
 				}
 			}
 
-			uint RestOfPacket = imageSize % 200;
+			uint RestOfPacket = imageSize % PACKET_SIZE;
 
 			if (RestOfPacket != 0) {
 				if (_updErr != UpdateError.NoError) {
@@ -636,13 +636,13 @@ namespace WelteLin
 					break;
 				case UpdateStatus.BootLoaderFlashing:
 				case UpdateStatus.AppFlashing: 
-					if (response [2] == 0x10) {
+					if ((UpdateACK)response [2] == UpdateACK.NoErrors) {
 						Log.Error ("TALDANOUpdateSequence", "Ack received for packet " + (response[3] | (response[4] << 8)).ToString());
 						ackReceived = true;
 					}
 					break;
 				case UpdateStatus.BootLoaderFinishRequested:
-					if (response [2] == 0x16) {
+					if ((UpdateACK)response [2] == UpdateACK.UpdateComplete) {
 						_updStatus = UpdateStatus.BootLoaderFinished;
 						ackReceived = true;
 					} else {
@@ -651,7 +651,7 @@ namespace WelteLin
 					}
 					break;
 				case UpdateStatus.AppFinishRequested:
-					if (response [2] == 0x16) {
+					if ((UpdateACK)response [2] == UpdateACK.UpdateComplete) {
 						_updStatus = UpdateStatus.AppFinished;
 						ackReceived = true;
 					} else {
