@@ -155,9 +155,9 @@ namespace WelteLin
 					case 3:
 					case 4:
 						Log.Error("Method", "2");
-						Method method1 = device.Class.GetMethod("createRfcommSocket",
+						Method createSocketMethod = device.Class.GetMethod("createRfcommSocket",
 													new Java.Lang.Class[] { Java.Lang.Integer.Type });
-						return (BluetoothSocket)method1.Invoke(device, 1);
+						return (BluetoothSocket)createSocketMethod.Invoke(device, 1);
 					case 5:
 					case 6:
 						Log.Error("Method", "3");

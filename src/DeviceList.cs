@@ -106,10 +106,10 @@ namespace WelteLin
 			}
 			if (pairList.Count == 1)
 			{
-				var address = 
+				var returnIntent = 
 					new Intent ();
-				address.PutExtra (EXTRA_DEVICE_ADDRESS, pairList [0].Address);
-				SetResult (Android.App.Result.Ok, address);
+				returnIntent.PutExtra (EXTRA_DEVICE_ADDRESS, pairList [0].Address);
+				SetResult (Android.App.Result.Ok, returnIntent);
 				Finish ();
 			}
 			if (pairList.Count > 0)

@@ -30,17 +30,17 @@ namespace WelteLin
         /// <summary>
         /// Initializes a new instance of the <see cref="WelteLin.GraphView"/> class.
         /// </summary>
-        /// <param name="asssets">Asset manager</param>
+        /// <param name="assets">Asset manager</param>
         /// <param name="output">OGL animation output</param>
         /// <param name="vmin">Axis minimum</param>
         /// <param name="vmax">Axis maximum</param>
         /// <param name="parameters">List of charted parameters</param>
         /// <param name="vertexcount">Sliding window size</param>
         /// <param name="label">Graph name</param>
-        public GraphView(AssetManager asssets, OGLCharting output, float vmin,
+        public GraphView(AssetManager assets, OGLCharting output, float vmin,
             float vmax, List<GraphParameter> parameters, int vertexcount, string label)
         {
-            _assets = asssets;
+            _assets = assets;
             Output = output;
             Name = label;
         }

@@ -112,9 +112,9 @@ namespace WelteLin
         }
 
 
-        public int InsertParameter(DBLoggingParameter var)
+        public int InsertParameter(DBLoggingParameter parameter)
         {
-            _db.Insert(var);
+            _db.Insert(parameter);
             string sql = "select last_insert_rowid()";
 
             return _db.ExecuteScalar<int>(sql, "");
@@ -171,8 +171,8 @@ namespace WelteLin
         /// </summary>
         public void InsertOrUpdateAssignment(DBLoggingGroupAssignment ass)
         {
-            List<DBLoggingGroupAssignment> ba = GetAssignments(ass.GroupID);
-            if (ba == null || ba.Count == 0)
+            List<DBLoggingGroupAssignment> existing = GetAssignments(ass.GroupID);
+            if (existing == null || existing.Count == 0)
                 _db.Insert(ass);
             else
                 _db.Update(ass);

@@ -114,9 +114,9 @@ namespace WelteLin
                     // FinishedNavigating has to be set before StartActivity, because the callback
                     // wires up the new ChartingActivity once it exists. Every navigation
                     // overwrites the previous callback.
-                    NavigationHelper.FinishedNavigating = (activity2) =>
+                    NavigationHelper.FinishedNavigating = (activity) =>
                     {
-                        ChartingActivity cha = (ChartingActivity)activity2;
+                        ChartingActivity cha = (ChartingActivity)activity;
                         cha.ma = ma;
                         cha.mi = ma.mi;
                         cha.InitGraphing(GetGroupByName(e.View.Tag.ToString()));
@@ -128,9 +128,9 @@ namespace WelteLin
 
                 if (sld.GetRealPosition(e.Position)[0] == 2)
                 {
-                    NavigationHelper.FinishedNavigating = (activity2) =>
+                    NavigationHelper.FinishedNavigating = (activity) =>
                     {
-                        ChartingActivity cha = (ChartingActivity)activity2;
+                        ChartingActivity cha = (ChartingActivity)activity;
                         cha.ma = ma;
                         cha.mi = ma.mi;
                         cha.InitGraphing(GetCustomGroupByName(e.View.Tag.ToString()));
@@ -143,9 +143,9 @@ namespace WelteLin
 
                 if (sld.GetRealPosition(e.Position)[0] == 3)
                 {
-                    NavigationHelper.FinishedNavigating = (activity2) =>
+                    NavigationHelper.FinishedNavigating = (activity) =>
                     {
-                        ChartingActivity cha = (ChartingActivity)activity2;
+                        ChartingActivity cha = (ChartingActivity)activity;
                         cha.ma = ma;
                         cha.mi = ma.mi;
                         cha.InitGraphing(dbls[sld.GetRealPosition(e.Position)[1]].SessionID);
@@ -237,9 +237,9 @@ namespace WelteLin
                     RefreshData();
                     break;
                 case Resource.Id.editgroup:
-                    NavigationHelper.FinishedNavigating = (activity2) =>
+                    NavigationHelper.FinishedNavigating = (activity) =>
                     {
-                        GroupActivity ga = (GroupActivity)activity2;
+                        GroupActivity ga = (GroupActivity)activity;
                         ga.ma = ma;
                         ga.mi = ma.mi;
                         ga.EditGroup(CustomGroups[item[1]], Parameters);
@@ -626,9 +626,9 @@ namespace WelteLin
                 return;
             }
 
-            NavigationHelper.FinishedNavigating = (activity2) =>
+            NavigationHelper.FinishedNavigating = (activity) =>
             {
-                GroupActivity ga = (GroupActivity)activity2;
+                GroupActivity ga = (GroupActivity)activity;
                 ga.ma = ma;
                 ga.mi = ma.mi;
                 ga.NewGroup(Parameters);

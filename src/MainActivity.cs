@@ -219,9 +219,9 @@ namespace WelteLin
 			adapter.AddFragment (dealerstab);
 			pager.Adapter = adapter;
 
-			var pagerListenter = new ViewPageListenerForActionBar (ActionBar);
+			var pagerListener = new ViewPageListenerForActionBar (ActionBar);
 
-			pagerListenter.DTCPageSelected += (sender, e) => {
+			pagerListener.DTCPageSelected += (sender, e) => {
 				emcstab.Selected = false;
 				dtctab.CheckDTCUpdates();
 				SecurityButton.Visibility = ViewStates.Gone;
@@ -229,7 +229,7 @@ namespace WelteLin
 				RefreshButton.Visibility = ViewStates.Visible;
             };
 
-			pagerListenter.EMCSPageSelected += (sender, e) => {
+			pagerListener.EMCSPageSelected += (sender, e) => {
 				emcstab.Selected = true;
 				SecurityButton.Visibility = ViewStates.Visible;
 				AddButton.Visibility = ViewStates.Gone;
@@ -237,20 +237,20 @@ namespace WelteLin
 				emcstab.UpdateUI();
             };
 
-			pagerListenter.LogPageSelected += (sender, e) => {
+			pagerListener.LogPageSelected += (sender, e) => {
 				emcstab.Selected = false;
 				SecurityButton.Visibility = ViewStates.Gone;
 				AddButton.Visibility = ViewStates.Visible;
 				RefreshButton.Visibility = ViewStates.Gone;
             };
 
-            pagerListenter.OtherPageSelected += (sender, e) => {
+            pagerListener.OtherPageSelected += (sender, e) => {
 				emcstab.Selected = false;
 				AddButton.Visibility = ViewStates.Gone;
 				SecurityButton.Visibility = ViewStates.Gone;
 				RefreshButton.Visibility = ViewStates.Gone;
             };
-			pager.AddOnPageChangeListener (pagerListenter);
+			pager.AddOnPageChangeListener (pagerListener);
 
 			//add five tabs into actionbar
 			ActionBar.AddTab(pager.GetViewPageTab(ActionBar, "Home").SetIcon(Resources.GetDrawable(Resource.Drawable.HomeIcon)));

@@ -118,17 +118,17 @@ namespace WelteLin {
 			}
 		}
 
-		bool picker = false;
+		bool pickerShown = false;
 
 		const float MAX_Y_TICKS = 10;
 		const float MAX_X_TICKS = 5;
 		public bool supressPicker = false;
 		public bool isPickerShown {
 			get {
-				return picker;
+				return pickerShown;
 			}
 			set {
-				picker = value;
+				pickerShown = value;
 				if (value == false)
 					PickerLabel.Visible = false; 
 			}
@@ -153,8 +153,8 @@ namespace WelteLin {
 			}
 		}
 
-		Android.Views.GestureDetector _gestureDetector1;
-		Android.Views.ScaleGestureDetector _gestureDetector2;
+		Android.Views.GestureDetector _gestureDetector;
+		Android.Views.ScaleGestureDetector _scaleGestureDetector;
 
 		public OGLCharting(Context context, Android.Util.IAttributeSet attrs) : base(context, attrs)
 		{
@@ -755,11 +755,11 @@ namespace WelteLin {
 		{
 			
 
-		    _gestureDetector1 = new Android.Views.GestureDetector(gprov.ScrollGesture);
-            _gestureDetector1.IsLongpressEnabled=true;
-			_gestureDetector1.SetOnDoubleTapListener (gprov.TapGesture);
+		    _gestureDetector = new Android.Views.GestureDetector(gprov.ScrollGesture);
+            _gestureDetector.IsLongpressEnabled=true;
+			_gestureDetector.SetOnDoubleTapListener (gprov.TapGesture);
 
-			_gestureDetector2 = new Android.Views.ScaleGestureDetector(Context, gprov.ScaleGesture);
+			_scaleGestureDetector = new Android.Views.ScaleGestureDetector(Context, gprov.ScaleGesture);
 
 
 		}
@@ -771,10 +771,10 @@ namespace WelteLin {
 			// is nothing to pan, zoom or pick, so touches are taken and dropped.
 			if (memMgr == null)
 				return true;
-			_gestureDetector2.OnTouchEvent (e);
-			if (_gestureDetector2.IsInProgress == false) {
-				if (_gestureDetector1 != null) {
-					_gestureDetector1.OnTouchEvent (e);
+			_scaleGestureDetector.OnTouchEvent (e);
+			if (_scaleGestureDetector.IsInProgress == false) {
+				if (_gestureDetector != null) {
+					_gestureDetector.OnTouchEvent (e);
 				}
 			}
 			return true;

@@ -171,7 +171,7 @@ namespace WelteLin
 
 				// Focus fraction splits the span change. At 0.25, a quarter of the growth goes
 				// left and three quarters go right.
-				float gs = detector.FocusX / Graph.Width;
+				float focusFraction = detector.FocusX / Graph.Width;
 
 				float tWidthSpan = Graph.XRight - Graph.XLeft;
 				float tXLeft = Graph.XLeft;
@@ -190,8 +190,8 @@ namespace WelteLin
 
 				float diff = newSpan - tWidthSpan;
 
-				float nXLeft = tXLeft - diff * gs;
-				float nXRight = tXRight + diff * (1.0f - gs);
+				float nXLeft = tXLeft - diff * focusFraction;
+				float nXRight = tXRight + diff * (1.0f - focusFraction);
 
 				if (nXLeft < 0)
 				{

@@ -93,7 +93,7 @@ namespace WelteLin
 
 		private object _updateRunning;
 		private bool _updateRunningFlag;
-		bool DonlgeUpdateSecondAttempt = false;
+		bool DongleUpdateSecondAttempt = false;
 
 		public TALDANOUpdateSequence(APRMIWrapper mi, Activity parent)
 		{
@@ -118,14 +118,14 @@ namespace WelteLin
 			if ( (System.DateTime.Now - lastUpdateCheckTime > UpdateCheckTimespan) || (appVersion == 0) || (blVersion == 0) 
 				|| DongleCurrentAckStatus == UpdateACK.BLAwaitingInit || DongleCurrentAckStatus == UpdateACK.BLAwaitingData) {
 				if (DongleCurrentAckStatus == UpdateACK.BLAwaitingData || DongleCurrentAckStatus == UpdateACK.BLAwaitingInit) appVersion = 0; //normal app is not running
-              mobiledev.pelvavan.com.ValdeNo test = new mobiledev.pelvavan.com.ValdeNo();
+              mobiledev.pelvavan.com.ValdeNo service = new mobiledev.pelvavan.com.ValdeNo();
                 mobiledev.pelvavan.com.DongleVersionData data = new mobiledev.pelvavan.com.DongleVersionData();
 				data.AppVersion = appVersion;
 				data.BootLoaderVersion = blVersion;
 				data.HWVersion = hwVersion;
 
                 AsyncCallback callback = new AsyncCallback(UpdateCallback);
-				test.BeginCheckDongleUpdate(data, callback, test);
+				service.BeginCheckDongleUpdate(data, callback, service);
 				return;
 			} else {
 				Log.Error ("TALDANOUpdateSequence", "Update not needed");
@@ -355,13 +355,13 @@ namespace WelteLin
 
 		void UpdateWorker(UpdateAreas area, uint imageCRC, ushort imageVersion, byte[] imageData)
 		{
-			DonlgeUpdateSecondAttempt = false;
+			DongleUpdateSecondAttempt = false;
 
 			UpdateStatus initialUpdStatus = _updStatus;
 
 			UpdateWorkerInside (area, imageCRC, imageVersion, imageData);
 
-			if (DonlgeUpdateSecondAttempt == true) {
+			if (DongleUpdateSecondAttempt == true) {
 				_updStatus = initialUpdStatus;
 				Thread.Sleep (500);
 
@@ -435,11 +435,11 @@ namespace WelteLin
 							cpt -= 10;
 							AckCount += 1;
 						} else {
-							if (DonlgeUpdateSecondAttempt == true) {
+							if (DongleUpdateSecondAttempt == true) {
 								ErrorEnd (area, "Please unplug and then replug the dongle and try again");
 								return;
 							} else {
-								DonlgeUpdateSecondAttempt = true;
+								DongleUpdateSecondAttempt = true;
 								return;
 							}
 						}

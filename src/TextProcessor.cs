@@ -26,19 +26,19 @@ namespace WelteLin
 
             for (int i = 0; i < txt.Length; i++)
             {
-                string x = txt.Substring(i, 1);
+                string letter = txt.Substring(i, 1);
                 // '#' is drawn with the 'n' glyph.
-                if (x == "#") x = "n";
+                if (letter == "#") letter = "n";
                 // A character missing from the font's table is not handled here.
-                FontChar ch = (FontChar)ff.Characters[x];
+                FontChar ch = (FontChar)ff.Characters[letter];
 
                 float tex_width = ff.Common.ScaleW;
 
                 // A space moves forward by the width of 'e' and adds no triangles.
-                if (x == " ")
+                if (letter == " ")
                 {
-                    FontChar ret = (FontChar)ff.Characters["e"];
-                    offs_x += ret.Width;
+                    FontChar eChar = (FontChar)ff.Characters["e"];
+                    offs_x += eChar.Width;
                     continue;
                 }
 
@@ -69,7 +69,7 @@ namespace WelteLin
 
                 // Flips v because the texture rows were loaded bottom-up. For example, y 0.25 with
                 // height 0.125 gives v from 0.625 to 0.75.
-                float mo = 1.0f - temp_y; temp_y = 1.0f - temp_y2; temp_y2 = mo;
+                float swap = 1.0f - temp_y; temp_y = 1.0f - temp_y2; temp_y2 = swap;
 
                 tex_coords[counter++] = temp_x;
                 tex_coords[counter++] = temp_y;
