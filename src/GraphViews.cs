@@ -114,7 +114,7 @@ namespace WelteLin
         /// <summary>
         /// A double tap hides the picker and lets the charts follow new data again.
         /// </summary>
-        public void ProcessTap2()
+        public void ProcessDoubleTap()
         {
             foreach (GraphView gr in Outputs)
             {

@@ -128,7 +128,7 @@ namespace WelteLin
 
 			public bool OnDoubleTap(MotionEvent e)
 			{
-				Master.ProcessTap2();
+				Master.ProcessDoubleTap();
 				return true;
 			}
 
